@@ -165,7 +165,7 @@ namespace ElroTo
                                 graphics.DrawImage(mBitmap, new Rectangle(0, 0, mBitmap.Width, mBitmap.Height));
                         }
                         Class.Pages dtPage = null;
-                        Bitmap Thumid = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage);
+                        Bitmap Thumid = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage);
                         if (Thumid != null)
                             graphics.DrawImage(Thumid, new Rectangle(0, K, mWidth, mHeight));
                         // In this style the title and date go straight onto the whole sheet.
@@ -211,7 +211,7 @@ namespace ElroTo
                                 graphics.DrawImage(mBitmap, new Rectangle(0, 0, mWidth, mHeight));
                         }
                         Class.Pages dtPage1 = null;
-                        mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage1);
+                        mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage1);
 
 
                         // The rendered page is copied onto a bitmap K pixels taller, at offset K,
@@ -256,7 +256,7 @@ namespace ElroTo
                                     graphics.DrawImage(mBitmap, new Rectangle(20, 0, mWidth, mHeight));
                             }
                             Class.Pages dtPage2 = null;
-                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage2);
+                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage2);
 
 
                             mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
@@ -308,7 +308,7 @@ namespace ElroTo
                                 graphics.DrawImage(mBitmap, new Rectangle(0, 0, mWidth, mHeight));
                         }
                         Class.Pages dtPage3 = null;
-                        mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage3);
+                        mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage3);
 
 
                         mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
@@ -347,7 +347,7 @@ namespace ElroTo
                                     graphics.DrawImage(mBitmap, new Rectangle(mWidth + 20, 0, mWidth, mHeight));
                             }
                             Class.Pages dtPage4 = null;
-                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage4);
+                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage4);
 
 
                             mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
@@ -383,7 +383,7 @@ namespace ElroTo
                                     graphics.DrawImage(mBitmap, new Rectangle(0, mHeight + 20, mWidth, mHeight));
                             }
                             Class.Pages dtPage5 = null;
-                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage5);
+                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage5);
 
 
                             mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
@@ -416,7 +416,7 @@ namespace ElroTo
                                     graphics.DrawImage(mBitmap, new Rectangle(mWidth + 20, mHeight + 20, mWidth, mHeight));
                             }
                             Class.Pages dtPage6 = null;
-                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], out dtPage6);
+                            mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage6);
 
 
                             mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);

@@ -149,9 +149,9 @@ namespace ElroTo.Class
         /// picture for index 4. Any other value falls back on the first background, for example -1
         /// or 7 both give background01, so this never returns null for a valid resource.
         /// </summary>
-        public static Image getT4ThumidImage(int index)
+        public static Bitmap getT4ThumidImage(int index)
         {
-            Image image = null;
+            Bitmap image = null;
             switch (index)
             {
                 case 0:
@@ -237,9 +237,9 @@ namespace ElroTo.Class
         /// background09. Index 9 reuses background09, and any other value, negative or above 9,
         /// falls back on background01.
         /// </summary>
-        public static Image getT3ThumidImage(int index)
+        public static Bitmap getT3ThumidImage(int index)
         {
-            Image image = null;
+            Bitmap image = null;
             switch (index)
             {
                 case 0:

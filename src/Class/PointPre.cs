@@ -6,9 +6,6 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using LNPolys;
-using Model;
-using Gif.Components;
 
 namespace ElroTo.Class
 {

@@ -13,9 +13,6 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using LNPolys;
-using Model;
-using Gif.Components;
 
 namespace ElroTo.Class
 {

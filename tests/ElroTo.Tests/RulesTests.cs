@@ -1,0 +1,72 @@
+// Rules the jobs rest on that need no device or window.
+using System;
+using System.Text;
+using ElroTo.Class;
+using Xunit;
+
+namespace ElroTo.Tests
+{
+    public class RulesTests
+    {
+        [Fact]
+        public void PageRangeTextExpandsListsAndRanges()
+        {
+            Assert.Equal(new[] { 1, 3, 4, 5 }, obnovikTool.DigitalPageNumber("1,3-5"));
+            // One trailing comma is dropped.
+            Assert.Equal(new[] { 2, 4, 5, 6 }, obnovikTool.DigitalPageNumber("2,4-6,"));
+            Assert.Equal(9, obnovikTool.getIntArrayMax(new[] { 3, 9, 2 }));
+        }
+
+        [Fact]
+        public void PageRangeTextRefusesReversedRangesLettersAndEmptyText()
+        {
+            Assert.Null(obnovikTool.DigitalPageNumber("6-4"));
+            Assert.Null(obnovikTool.DigitalPageNumber("1,a"));
+            Assert.Null(obnovikTool.DigitalPageNumber("1,,2"));
+            Assert.Null(obnovikTool.DigitalPageNumber(""));
+        }
+
+        [Fact]
+        public void MillisecondsBecomeAnUnpaddedLocalDate()
+        {
+            DateTime day = new DateTime(2013, 2, 7, 12, 0, 0, DateTimeKind.Utc);
+            long ms = (long)(day - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            DateTime local = day.ToLocalTime();
+            Assert.Equal(local.Year + "-" + local.Month + "-" + local.Day, obnovikAppDef.getLinuxTime(ms));
+        }
+
+        [Fact]
+        public void KeysAgreeOnlyWhenEveryByteMatches()
+        {
+            Assert.True(obnovikAppDef.getByteAgreement(new byte[] { 1, 2 }, new byte[] { 1, 2 }));
+            Assert.False(obnovikAppDef.getByteAgreement(new byte[] { 1, 2 }, new byte[] { 1, 3 }));
+            Assert.False(obnovikAppDef.getByteAgreement(new byte[] { 1, 2 }, new byte[] { 1, 2, 3 }));
+            Assert.False(obnovikAppDef.getByteAgreement(new byte[] { 1 }, null));
+        }
+
+        [Fact]
+        public void Md5IsTheRawDigestOfTheUtf8Bytes()
+        {
+            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Hex(obnovikMD5.md5rawUTF8("abc")));
+            Assert.Equal("e649369a33d022a1fe24680bdba499a4", Hex(obnovikMD5.md5rawUTF8("1357000000000,密码")));
+        }
+
+        [Fact]
+        public void CoverAndBackgroundLookupsFallBackByModel()
+        {
+            // Unknown indexes fall back on the first T4 set and background, but leave a T3 set empty.
+            Assert.All(Books.getT4CoverImage(7), Assert.NotNull);
+            Assert.All(Books.getT3CoverImage(9), Assert.NotNull);
+            Assert.All(Books.getT3CoverImage(10), Assert.Null);
+            Assert.Equal(572, Books.getT4ThumidImage(-1).Width);
+            Assert.Equal(542, Books.getT3ThumidImage(12).Width);
+        }
+
+        private static string Hex(byte[] bytes)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (byte b in bytes) sb.Append(b.ToString("x2"));
+            return sb.ToString();
+        }
+    }
+}
