@@ -161,7 +161,7 @@ namespace ElroTo
         private void TestingUSB()
         {
             // Each key is a serial number and each value a drive string. The value is compared
-            // with the first two characters of a drive name, for example "E:" from "E:\".
+            // with the start of a drive name, for example "E:" with "E:\".
             Hashtable diskDrivers = Driver.GetDiskDrivers();
             foreach (DictionaryEntry entry in diskDrivers)
             {
@@ -184,7 +184,7 @@ namespace ElroTo
                 foreach (DriveInfo info in drives)
                 {
                     // A device is listed only if its drive is present and ready.
-                    if ((info.Name.Substring(0, 2) == entry.Value.ToString()) && info.IsReady)
+                    if (info.Name.StartsWith(entry.Value.ToString()) && info.IsReady)
                     {
                         obnovikAppDef.mUSBList.Add(usb);
                     }

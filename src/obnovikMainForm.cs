@@ -1501,7 +1501,7 @@ namespace ElroTo
             this.palbtnHelp.Focus();
             // Opens a help window whose image is chosen from mStrOption.
             obnovikHelp help = new obnovikHelp();
-            if (mStrOption != "还原")
+            if (mStrOption == "还原")
             {
                 help.setBackgroundImage(ElroTo.Properties.Resources.zp_help_reco);
             }

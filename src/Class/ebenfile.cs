@@ -113,10 +113,10 @@ namespace ElroTo.Class
                 else
                 {
                     // For example, "D:\bak\notepad.db" splits into three parts and the last one
-                    // contains notepad.db, so mis becomes "D:\bak\". A path with no backslash
-                    // leaves mPath empty, and the result then carries an empty path with mValue
-                    // true.
-                    string[] mIss = tarPath.Split('\\');
+                    // contains notepad.db, so mis becomes "D:\bak\". A path with no backslash or
+                    // slash leaves mPath empty, and the result then carries an empty path with
+                    // mValue true.
+                    string[] mIss = tarPath.Split('\\', '/');
                     if (mIss.Length > 1)
                     {
                         string mis = "";
@@ -291,10 +291,10 @@ namespace ElroTo.Class
             // Each block copies its template into C:\Edata without overwriting an existing copy.
             // The second block always finds the folder already made by the first, so only its
             // file-existence check applies.
-            string mNewPath = "C:\\Edata";
+            string mNewPath = Path.GetFullPath("C:\\Edata");
             if (Directory.Exists(mNewPath))
             {
-                if (!File.Exists("C:\\Edata\\T3notepad.db"))
+                if (!File.Exists(mNewPath + "\\T3notepad.db"))
                 {
                     FileInfo fi = new FileInfo(Application.StartupPath + "\\T3notepad.db");
                     fi.CopyTo(mNewPath + "\\T3notepad.db", false);
@@ -310,10 +310,10 @@ namespace ElroTo.Class
 
 
             #region 创建T4的笔记数据库
-            string mNewPath1 = "C:\\Edata";
+            string mNewPath1 = Path.GetFullPath("C:\\Edata");
             if (Directory.Exists(mNewPath1))
             {
-                if (!File.Exists("C:\\Edata\\T4notepad.db"))
+                if (!File.Exists(mNewPath1 + "\\T4notepad.db"))
                 {
                     FileInfo fi = new FileInfo(Application.StartupPath + "\\T4notepad.db");
                     fi.CopyTo(mNewPath1 + "\\T4notepad.db", false);

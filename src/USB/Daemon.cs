@@ -77,11 +77,11 @@ namespace ElroTo.USB
                         DriveInfo[] oDriveInfo = DriveInfo.GetDrives();
                         foreach (DriveInfo oInfo in oDriveInfo)
                         {
-                            // PlugDriver is raised only when a ready drive's first two characters,
-                            // such as E:, equal the entry's value. Because the snapshot is
+                            // PlugDriver is raised only when a ready drive's name starts with the
+                            // entry's value, such as E:. Because the snapshot is
                             // replaced anyway, a key whose drive was not yet ready raises
                             // PlugDriver at most on the poll where it first appears.
-                            if (oInfo.Name.Substring(0, 2) == entry.Value.ToString() && oInfo.IsReady == true)
+                            if (oInfo.Name.StartsWith(entry.Value.ToString()) && oInfo.IsReady == true)
                             {
                                 handler(this, new DaemonEventArgs(entry.Key.ToString(), entry.Value.ToString()));
                             }
