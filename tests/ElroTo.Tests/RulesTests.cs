@@ -58,8 +58,10 @@ namespace ElroTo.Tests
             Assert.All(Books.getT4CoverImage(7), Assert.NotNull);
             Assert.All(Books.getT3CoverImage(9), Assert.NotNull);
             Assert.All(Books.getT3CoverImage(10), Assert.Null);
-            Assert.Equal(572, Books.getT4ThumidImage(-1).Width);
-            Assert.Equal(542, Books.getT3ThumidImage(12).Width);
+            Assert.Equal(Books.getT4ThumidImage(0).GetPixel(0, 0), Books.getT4ThumidImage(-1).GetPixel(0, 0));
+            Assert.Equal(Books.getT4ThumidImage(4).GetPixel(0, 0), Books.getT4ThumidImage(5).GetPixel(0, 0));
+            Assert.NotEqual(Books.getT3ThumidImage(0).GetPixel(0, 0), Books.getT3ThumidImage(8).GetPixel(0, 0));
+            Assert.Equal(Books.getT3ThumidImage(0).GetPixel(0, 0), Books.getT3ThumidImage(12).GetPixel(0, 0));
         }
 
         private static string Hex(byte[] bytes)
