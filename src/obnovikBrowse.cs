@@ -373,13 +373,13 @@ namespace ElroTo
         }
 
         /// <summary>
-        /// Rebuilds the visible thumbnails only on a Scroll event whose new and old values are
-        /// equal, and only after ValueChanged has set mSroGo. The flag is then cleared, so the next
-        /// rebuild waits for another value change.
+        /// Rebuilds the visible thumbnails only on the EndScroll event that ends a scroll (Mono
+        /// gives every Scroll event an old value of -1), and only after ValueChanged has set
+        /// mSroGo. The flag is then cleared, so the next rebuild waits for another value change.
         /// </summary>
         private void hScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            if (e.NewValue != e.OldValue)
+            if (e.Type != ScrollEventType.EndScroll)
                 return;
             if (!mSroGo)
                 return;

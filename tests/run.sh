@@ -14,4 +14,4 @@ if [ -z "$DISPLAY" ]; then
     sleep 1
 fi
 export MONO_IOMAP=all
-mono "$out/xunit.console.exe" "$out/ElroTo.Tests.dll" -noappdomain "$@"
+mono --debug "$out/xunit.console.exe" "$out/ElroTo.Tests.dll" -noappdomain "$@"

@@ -90,6 +90,8 @@ namespace ElroTo.Tests
                 device.Plug();
                 obnovikLogin login = new obnovikLogin();
                 Call(login, "TestingUSB");
+                // Its timer would open a second main window and start the daemon.
+                login.Dispose();
                 Assert.Equal("T3V1", obnovikAppDef.getUSBMode());
                 Assert.Equal(device.DbPath, obnovikAppDef.getUSBPath());
 
@@ -130,6 +132,7 @@ namespace ElroTo.Tests
             finally
             {
                 ((Daemon)Field(login, "daemonThread")).Abort();
+                login.Dispose();
             }
         }
 
