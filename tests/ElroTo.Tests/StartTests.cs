@@ -160,8 +160,8 @@ namespace ElroTo.Tests
             Assert.Equal("2.0.0.0", obnovikAppDef.readFile());
             string db = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
             File.Copy(Path.Combine(Application.StartupPath, "T4notepad.db"), db);
-            Samples.Book(db, "第一本", 0);
-            Samples.Book(db, "第二本", 0);
+            Device.Script("fill", db, "第一本", "1");
+            Device.Script("fill", db, "第二本", "1");
             obnovikAppDef.writeFile(db);
             Assert.Equal(db, obnovikAppDef.readFile());
 
