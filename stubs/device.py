@@ -1,12 +1,15 @@
 #!/usr/bin/env python3
 """Device stand-in for ElroTo: a folder that holds what a T3V1 or T4V1 notebook's USB drive holds,
 plus the file .pnpdeviceid with the drive's PnP device id, which the System.Management stand-in
-reads. Plugging the device in is bind-mounting the folder (root only), pulling it out is a lazy
-unmount, so files the program still holds open do not keep the device in.
+reads. Plugging the device in serves the folder at the mount point through a pass-through FUSE
+file system (root only; /usr/bin/python3 with Debian's python3-fusepy runs it). Pulling it out
+first makes every call on that file system fail with EIO, open files included, as on a drive
+that is gone, then unmounts it lazily, so files the program still holds open do not keep it in.
 
   device.py make DIR T4V1|T3V1      make a device with an empty notebook database from the template
   device.py plug DIR MOUNTPOINT     plug it in
   device.py pull MOUNTPOINT         pull it out
+  device.py serve DIR MOUNTPOINT    the file system itself, run by plug
   device.py fill DB TITLE PAGES [--lock PASSWORD] [--cover N] [--template N] [--date MS]
                                     add a notebook to a device's or a backup's database
 fill writes a notebook of the database's own version (T4: version 2, T3: version 1) with PAGES
@@ -15,13 +18,16 @@ thumbnail per page, and page 2 untitled and linked to page 1. A T4 notebook give
 locked with lock_key = MD5(book_date + "," + password), as the program checks it.
 """
 import argparse
+import errno
 import hashlib
 import os
 import random
 import shutil
+import signal
 import sqlite3
 import struct
 import subprocess
+import threading
 import time
 import zlib
 
@@ -45,12 +51,105 @@ def make(folder, model):
     print(db)
 
 
+class Drive:
+    """The calls of the file system, each passed on to the device folder; once pulled, each fails."""
+    use_ns = True
+
+    def __init__(self, folder):
+        self.folder, self.pulled = folder, False
+
+    def __call__(self, op, path, *args):
+        if self.pulled:
+            raise OSError(errno.EIO, 'the device was pulled out')
+        return getattr(self, op)(self.folder + path, *args)
+
+    def getattr(self, path, fh=None):
+        st = os.fstat(fh) if fh else os.lstat(path)
+        return dict(st_mode=st.st_mode, st_nlink=st.st_nlink, st_size=st.st_size, st_uid=st.st_uid,
+                    st_gid=st.st_gid, st_atime=st.st_atime_ns, st_mtime=st.st_mtime_ns, st_ctime=st.st_ctime_ns)
+
+    def readdir(self, path, fh):
+        return ['.', '..'] + os.listdir(path)
+
+    def open(self, path, flags):
+        return os.open(path, flags)
+
+    def create(self, path, mode):
+        return os.open(path, os.O_RDWR | os.O_CREAT, mode)
+
+    def read(self, path, size, offset, fh):
+        return os.pread(fh, size, offset)
+
+    def write(self, path, data, offset, fh):
+        return os.pwrite(fh, data, offset)
+
+    def truncate(self, path, length, fh=None):
+        if fh:
+            os.ftruncate(fh, length)
+        else:
+            os.truncate(path, length)
+
+    def fsync(self, path, datasync, fh):
+        os.fsync(fh)
+
+    def flush(self, path, fh):
+        return 0
+
+    def release(self, path, fh):
+        os.close(fh)
+
+    def unlink(self, path):
+        os.unlink(path)
+
+    def rename(self, path, new):
+        os.rename(path, self.folder + new)
+
+    def statfs(self, path):
+        st = os.statvfs(path)
+        return {key: getattr(st, key) for key in ('f_bsize', 'f_frsize', 'f_blocks', 'f_bfree', 'f_bavail',
+                                                  'f_files', 'f_ffree', 'f_favail', 'f_namemax')}
+
+
+def serve(folder, mountpoint):
+    """Runs the file system until it is unmounted; SIGUSR1 pulls the device out."""
+    from fusepy import FUSE
+    drive = Drive(folder)
+    signal.pthread_sigmask(signal.SIG_BLOCK, {signal.SIGUSR1})
+
+    def wait_for_pull():
+        signal.sigwait({signal.SIGUSR1})
+        drive.pulled = True
+    threading.Thread(target=wait_for_pull, daemon=True).start()
+    # direct_io sends every read to the file system, so reads of open files fail once pulled.
+    FUSE(drive, mountpoint, foreground=True, direct_io=True, attr_timeout=0, entry_timeout=0,
+         negative_timeout=0, fsname=folder)
+
+
 def plug(folder, mountpoint):
+    folder, mountpoint = os.path.abspath(folder), os.path.abspath(mountpoint)
     os.makedirs(mountpoint, exist_ok=True)
-    subprocess.run(['mount', '--bind', folder, mountpoint], check=True)
+    server = subprocess.Popen(['/usr/bin/python3', os.path.abspath(__file__), 'serve', folder, mountpoint],
+                              stdin=subprocess.DEVNULL, stdout=subprocess.DEVNULL, stderr=subprocess.DEVNULL,
+                              start_new_session=True)
+    while server.poll() is None and not os.path.ismount(mountpoint):
+        time.sleep(0.05)
+    if not os.path.ismount(mountpoint):
+        raise SystemExit('device.py: could not serve %s at %s' % (folder, mountpoint))
 
 
 def pull(mountpoint):
+    mountpoint = os.path.abspath(mountpoint).encode()
+    for pid in filter(str.isdigit, os.listdir('/proc')):
+        try:
+            with open('/proc/%s/cmdline' % pid, 'rb') as f:
+                args = f.read().split(b'\0')
+        except OSError:
+            continue
+        if args[2:3] == [b'serve'] and args[4:5] == [mountpoint]:
+            os.kill(int(pid), signal.SIGUSR1)
+    # Waits until the file system answers EIO.
+    while os.path.ismount(mountpoint) and os.path.exists(mountpoint):
+        time.sleep(0.01)
     subprocess.run(['umount', '--lazy', mountpoint], check=True)
 
 
@@ -173,7 +272,7 @@ if __name__ == '__main__':
     parser = argparse.ArgumentParser(description=__doc__, formatter_class=argparse.RawDescriptionHelpFormatter)
     commands = parser.add_subparsers(dest='command', required=True)
     for name, args in (('make', ['folder', 'model']), ('plug', ['folder', 'mountpoint']), ('pull', ['mountpoint']),
-                       ('fill', ['db', 'title', 'pages'])):
+                       ('fill', ['db', 'title', 'pages']), ('serve', ['folder', 'mountpoint'])):
         command = commands.add_parser(name)
         for arg in args:
             command.add_argument(arg)

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Builds the program, its stand-ins and the tests, then runs the tests under Mono on an X display.
 # The runner is copied beside the tests, so Application.StartupPath is the folder that holds the
-# program's templates and stand-ins. Device tests bind-mount folders, so they run as root.
+# program's templates and stand-ins. Device tests mount FUSE file systems, so they run as root.
 set -e
 cd "$(dirname "$0")/.."
 dotnet build tests/ElroTo.Tests -nologo -v q

@@ -139,7 +139,7 @@ namespace ElroTo.Tests
         [Fact]
         public void PullingTheDeviceOutFailsTheRunningRow()
         {
-            Device.Script("fill", device.FolderDb, "长篇", "30");
+            Device.Script("fill", device.FolderDb, "长篇", "10");
             device.Plug();
             UseDevice(device.DbPath);
             obnovikAppDef.writeFile(folder + @"\T4notepad.db");
@@ -149,9 +149,30 @@ namespace ElroTo.Tests
             Call(main, "ListItemClick", "0");
             Pump(() => false, 1000);
             device.Pull();
-            obnovikAppDef.mUSBList.Clear();
+            Assert.True(Pump(() => row.getBooks().BooksState == (int)bookState.faild, 5000));
+            Close(main);
+        }
+
+        [Fact]
+        public void PullingTheDeviceOutDuringARestoreWritesNothingToIt()
+        {
+            string backup = Path.Combine(folder, "T4notepad.db");
+            File.Copy(Path.Combine(Application.StartupPath, "T4notepad.db"), backup);
+            Device.Script("fill", backup, "长篇", "10");
+            device.Plug();
+            UseDevice(device.DbPath);
+            obnovikAppDef.writeFile(folder + @"\T4notepad.db");
+            obnovikMainForm main = new obnovikMainForm();
+            main.Show();
+            Call(main, "ebnPanelReco_Click", main, EventArgs.Empty);
+            Assert.True(Pump(() => Rows(main).Length == 1, 2000));
+            obnovikWidgetListItem row = Rows(main)[0];
+            Call(main, "ListItemClick", "0");
+            Pump(() => false, 1000);
+            device.Pull();
             Assert.True(Pump(() => Ended(row), 5000));
             Assert.Equal((int)bookState.faild, row.getBooks().BooksState);
+            Assert.Equal(0L, Scalar(device.FolderDb, "select count(*) from books"));
             Close(main);
         }
 

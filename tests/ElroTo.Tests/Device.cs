@@ -1,4 +1,4 @@
-// A device stand-in made, plugged in and pulled out through stubs/device.py (bind mounts, so the
+// A device stand-in made, plugged in and pulled out through stubs/device.py (FUSE mounts, so the
 // tests run as root).
 using System;
 using System.Diagnostics;
