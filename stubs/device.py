@@ -147,8 +147,8 @@ def pull(mountpoint):
             continue
         if args[2:3] == [b'serve'] and args[4:5] == [mountpoint]:
             os.kill(int(pid), signal.SIGUSR1)
-    # Waits until the file system answers EIO.
-    while os.path.ismount(mountpoint) and os.path.exists(mountpoint):
+    # Waits until the file system answers EIO, which ismount takes for no mount.
+    while os.path.ismount(mountpoint):
         time.sleep(0.01)
     subprocess.run(['umount', '--lazy', mountpoint], check=True)
 
