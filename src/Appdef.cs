@@ -87,14 +87,15 @@ namespace ElroTo
         }
 
         /// <summary>
-        /// Reads the whole default debug file and throws if it does not exist, because
-        /// FileMode.Open does not create it.
+        /// Reads the whole default debug file and closes it again; throws if it does not exist,
+        /// because FileMode.Open does not create it.
         /// </summary>
         public static string getCreatBinFile()
         {
             Stream mFileStream = new FileStream(@"D:\Error121212121.bin", FileMode.Open);
             Byte[] buffer = new Byte[mFileStream.Length];
             mFileStream.Read(buffer, 0, buffer.Length);
+            mFileStream.Close();
             return Encoding.Default.GetString(buffer);
         }
         //获得区域

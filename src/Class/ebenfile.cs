@@ -114,8 +114,7 @@ namespace ElroTo.Class
                 {
                     // For example, "D:\bak\notepad.db" splits into three parts and the last one
                     // contains notepad.db, so mis becomes "D:\bak\". A path with no backslash or
-                    // slash leaves mPath empty, and the result then carries an empty path with
-                    // mValue true.
+                    // slash leaves mPath empty, and the result then stays not-found.
                     string[] mIss = tarPath.Split('\\', '/');
                     if (mIss.Length > 1)
                     {
@@ -180,8 +179,9 @@ namespace ElroTo.Class
                         }
                     }
                 }
-                // Reached only when no exception was thrown. Any exception is swallowed, so ebFile
-                // keeps its not-found defaults and writeFile is not called.
+                // Reached only when no exception was thrown. Any exception or an empty path leaves
+                // ebFile at its not-found defaults, and writeFile is not called.
+                if (mPath == "") { return; }
                 ebFile.mValue = true;
                 ebFile.mFilePath = mPath;
                 obnovikAppDef.writeFile(mPath);
@@ -218,9 +218,8 @@ namespace ElroTo.Class
                 }
                 else
                 {
-                    // Takes the folder the same way back does, but adds no trailing backslash and
-                    // creates no folder, so mis is used exactly as derived when notepad.db is
-                    // appended.
+                    // Takes the folder the same way back does, with a trailing backslash so that
+                    // notepad.db is appended inside it, but creates no folder.
                     string[] mIss = tarPath.Split('\\');
                     if (mIss.Length > 1)
                     {
@@ -236,11 +235,13 @@ namespace ElroTo.Class
                         {
                             mis = tarPath;
                         }
-                        // With bs set, the model's template is copied to the target under the
-                        // generic name notepad.db. If that file already exists, CopyTo with false
-                        // throws an IOException, which is caught below, so the result stays
-                        // not-found.
-                        if (bs)
+                        if (mis.Substring(mis.Length - 1, 1) != "\\")
+                        {
+                            mis = mis + "\\";
+                        }
+                        // With bs set and no notepad.db in the folder yet, the model's template is
+                        // copied there under that generic name; an existing one is used as it is.
+                        if (bs && !returnFileOn(mis + "notepad.db"))
                         {
                             switch (obnovikAppDef.getUSBMode())
                             {
@@ -386,9 +387,9 @@ namespace ElroTo.Class
             myRegistrySubKey = myRegistrySubKey.OpenSubKey("open", true);
             myRegistrySubKey.CreateSubKey("command");
             myRegistrySubKey = myRegistrySubKey.OpenSubKey("command", true);
-            // Wraps the program name and the %1 placeholder in slashes; the shell replaces %1 with
-            // the opened file's path. For example, p_Filename "app.exe" gives "/app.exe/ /%1/".
-            String tempString = "/" + p_Filename + "/ /%1/";
+            // Wraps the program name and the %1 placeholder in quotes; the shell replaces %1 with
+            // the opened file's path. For example, p_Filename "app.exe" gives "app.exe" "%1".
+            String tempString = "\"" + p_Filename + "\" \"%1\"";
             myRegistrySubKey.SetValue("", tempString);
         }
        

@@ -34,7 +34,8 @@ namespace ElroTo.Class
 
         /// <summary>
         /// True while the worker thread runs; startData reads it so that only one worker exists at
-        /// a time.
+        /// a time. The UI thread and the worker both use mList, so each of them locks it, and the
+        /// flag is set and cleared under the same lock.
         /// </summary>
         private bool mState = false;
         private ArrayList mList = new ArrayList();   //暂存每次备份
@@ -56,7 +57,10 @@ namespace ElroTo.Class
 
         public void Add(Books books)
         {
-            mList.Add(books);
+            lock (mList)
+            {
+                mList.Add(books);
+            }
         }
         private void Remove(Books books)
         {
@@ -69,65 +73,85 @@ namespace ElroTo.Class
 
         /// <summary>
         /// Only the head of the queue can be running, so cancelling it sets IsCancelled on the
-        /// current executor and lets the executor report the cancel. A book further back is removed
-        /// at once and reported as cancelled.
+        /// current executor and lets the executor report the cancel; a head whose executor does not
+        /// exist yet gets it from its cancel state when backup creates one. A book further back is
+        /// removed at once and reported as cancelled.
         /// </summary>
         public void Cancal(Books book)
         {
-            for (int i = 0; i < mList.Count; i++)
+            lock (mList)
             {
-
-                if (book == (Books)mList[i])
+                for (int i = 0; i < mList.Count; i++)
                 {
-                    if (i == 0)
+
+                    if (book == (Books)mList[i])
                     {
-                        if (backupEx != null)
+                        if (i == 0)
                         {
-                            backupEx.IsCancelled = true;
+                            if (backupEx != null)
+                            {
+                                backupEx.IsCancelled = true;
+                            }
                         }
-                    }
-                    else
-                    {
-                        //循环比较后删除
-                        mList.Remove(book);
-                        if (argPageBackupCancelled != null)
+                        else
                         {
-                            argPageBackupCancelled(book.BookItemIndex);
+                            //循环比较后删除
+                            mList.Remove(book);
+                            if (argPageBackupCancelled != null)
+                            {
+                                argPageBackupCancelled(book.BookItemIndex);
+                            }
                         }
+
                     }
 
                 }
-
             }
 
         }
 
         public void startData()
         {
-            if (mState == false)
+            lock (mList)
             {
-                mState = true;
+                if (mState == false)
+                {
+                    mState = true;
 
-                // The loop in opationData checks the count on every pass, so books added while it
-                // runs are still processed.
-                Thread t = new System.Threading.Thread(new System.Threading.ThreadStart(opationData));
-                t.Start();
+                    // The loop in opationData checks the count on every pass, so books added while
+                    // it runs are still processed.
+                    Thread t = new System.Threading.Thread(new System.Threading.ThreadStart(opationData));
+                    t.Start();
+                }
             }
         }
 
         private void opationData()
         {
-            while (mList.Count > 0)
+            while (true)
             {
-                Books book = (Books)mList[0];
+                Books book;
+                // The count is checked and the flag cleared under one lock, so a book added
+                // meanwhile is either seen here or starts a new worker in startData.
+                lock (mList)
+                {
+                    if (mList.Count == 0)
+                    {
+                        mState = false;
+                        return;
+                    }
+                    book = (Books)mList[0];
+                }
                 backup(book);
 
                 // Removal comes after backup returns, so the book stays at index 0 while it runs,
                 // which is how Cancal recognises it.
-                mList.Remove(book);
+                lock (mList)
+                {
+                    mList.Remove(book);
+                }
 
             }
-            mState = false;
         }
         private void backup(Books book)
         {
@@ -161,8 +185,9 @@ namespace ElroTo.Class
                 if (dbSource.OpenConnection(book.BookDataSrc) && dbTarget.OpenConnection(book.BookDataTar))
                 {
                     // Each book gets a new executor with fresh handlers, and Cancal targets this
-                    // latest instance.
+                    // latest instance; a cancel that came before it is taken from the book's state.
                     backupEx = new ElroTo.Backup.BackupExecutor();
+                    backupEx.IsCancelled = book.BooksState == (int)bookState.cancel;
                     backupEx.argPageBackupCancelled += new ElroTo.Backup.BackupExecutor.cPageBackupCancelledEvent(backupEx_argPageBackupCancelled);
                     backupEx.argPageBackupFail += new ElroTo.Backup.BackupExecutor.cPageBackupFailEvent(backupEx_argPageBackupFail);
                     backupEx.argPageBackupOver += new ElroTo.Backup.BackupExecutor.cPageBackupEvent(backupEx_argPageBackupOver);
@@ -196,6 +221,9 @@ namespace ElroTo.Class
                 }
                 else
                 {
+                    // Whichever of the two did open is closed again.
+                    dbSource.CloseConnection();
+                    dbTarget.CloseConnection();
                     if (argPageBackupFail != null)
                     {
                         argPageBackupFail(mBook.BookItemIndex);

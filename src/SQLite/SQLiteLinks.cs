@@ -35,6 +35,7 @@ namespace ElroTo.SQLite {
 						}
 					}
 					if (Id > 0) {
+						reader.Close ();
 						sql = "select title_text from pages where _id='"+Id+"'";
 						reader = DBHandle.SelectList (sql);
 						if (reader.HasRows ()) {
@@ -142,8 +143,10 @@ namespace ElroTo.SQLite {
 					DBHandle.CloseConnection ();
 				}
 			}catch{
-				trans.Rollback ();
-				trans.Dispose ();
+				if (trans != null) {
+					trans.Rollback ();
+					trans.Dispose ();
+				}
 				DBHandle.CloseConnection ();
 			}
 		}

@@ -121,6 +121,7 @@ namespace ElroTo.Tests
         public void CancellingARunningRowStopsItsCopy()
         {
             Device.Script("fill", device.FolderDb, "长篇", "30");
+            Device.Script("fill", device.FolderDb, "短篇", "30");
             UseDevice(device.FolderDb);
             obnovikAppDef.writeFile(folder + @"\T4notepad.db");
             obnovikMainForm main = new obnovikMainForm();
@@ -133,6 +134,13 @@ namespace ElroTo.Tests
             Assert.True(Pump(() => Ended(row), 5000));
             Assert.Equal((int)bookState.cancel_finish, row.getBooks().BooksState);
             Assert.True((long)Scalar(Path.Combine(folder, "T4notepad.db"), "select count(*) from pages") < 30);
+
+            // Another row cancelled before its copy has begun.
+            row = Rows(main)[1];
+            Call(main, "ListItemClick", "1");
+            Call(main, "ListItemClick", "1");
+            Assert.True(Pump(() => Ended(row), 3000));
+            Assert.Equal((int)bookState.cancel_finish, row.getBooks().BooksState);
             Close(main);
         }
 
@@ -206,6 +214,22 @@ namespace ElroTo.Tests
             {
                 t3.Dispose();
             }
+        }
+
+        [Fact]
+        public void RestoreToAFolderUsesTheNotepadDbInsideIt()
+        {
+            UseDevice(device.FolderDb);
+            Directory.CreateDirectory(Path.Combine(folder, "a"));
+            obnovikFileStruce seeded = obnovikFile.CheckFile(folder + @"\a", "还原", true);
+            Assert.True(seeded.mValue);
+            Assert.Equal(folder + @"\a\notepad.db", seeded.mFilePath);
+            Assert.True(File.Exists(Path.Combine(folder, "a", "notepad.db")));
+
+            // A notepad.db already there is kept as it is.
+            File.AppendAllText(Path.Combine(folder, "a", "notepad.db"), "kept");
+            Assert.True(obnovikFile.CheckFile(folder + @"\a", "还原", true).mValue);
+            Assert.EndsWith("kept", File.ReadAllText(Path.Combine(folder, "a", "notepad.db")));
         }
 
         [Fact]

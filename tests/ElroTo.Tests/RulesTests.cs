@@ -1,7 +1,9 @@
 // Rules the jobs rest on that need no device or window.
 using System;
+using System.IO;
 using System.Text;
 using ElroTo.Class;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ElroTo.Tests
@@ -62,6 +64,35 @@ namespace ElroTo.Tests
             Assert.Equal(Books.getT4ThumidImage(4).GetPixel(0, 0), Books.getT4ThumidImage(5).GetPixel(0, 0));
             Assert.NotEqual(Books.getT3ThumidImage(0).GetPixel(0, 0), Books.getT3ThumidImage(8).GetPixel(0, 0));
             Assert.Equal(Books.getT3ThumidImage(0).GetPixel(0, 0), Books.getT3ThumidImage(12).GetPixel(0, 0));
+        }
+
+        [Fact]
+        public void DebugFileTakesMoreTextAfterItIsReadBack()
+        {
+            string old = Environment.CurrentDirectory;
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "D:"));
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                obnovikAppDef.setCreatBinFile("a");
+                Assert.Equal("a", obnovikAppDef.getCreatBinFile());
+                obnovikAppDef.setCreatBinFile("b");
+                Assert.Equal("ab", obnovikAppDef.getCreatBinFile());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void FileTypeOpensWithTheProgramAndTheFileQuoted()
+        {
+            obnovikFile.SaveReg("/opt/elroto/ElroTo.exe", ".elroto");
+            using (RegistryKey command = Registry.ClassesRoot.OpenSubKey(@"Exec\shell\open\command"))
+                Assert.Equal("\"/opt/elroto/ElroTo.exe\" \"%1\"", command.GetValue(""));
         }
 
         private static string Hex(byte[] bytes)
