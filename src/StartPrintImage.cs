@@ -167,7 +167,7 @@ namespace ElroTo
                         Class.Pages dtPage = null;
                         Bitmap Thumid = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage);
                         if (Thumid != null)
-                            graphics.DrawImage(Thumid, new Rectangle(0, K, mWidth, mHeight));
+                            graphics.DrawImage(Thumid, new Rectangle(0, K, mWidth, mHeight - K));
                         // In this style the title and date go straight onto the whole sheet.
                         bitmap = addTitleTime(bitmap, dtPage, mSytle, mPageNumber[i], mBook.BookModel);
                         break;
@@ -216,19 +216,24 @@ namespace ElroTo
 
                         // The rendered page is copied onto a bitmap K pixels taller, at offset K,
                         // so the title strip sits above the strokes; this composite is then scaled
-                        // into the mWidth by mHeight slot.
-                        Bitmap mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
-
-                        Graphics mGph = Graphics.FromImage(mThumid);
-                        mGph.DrawImage(mThumidImage, 0, K);
-                        mGph.Dispose();
-
-                        // Title and date go on the single-page composite before it is scaled, so
-                        // their coordinates are in that composite's pixels.
-                        mThumid = addTitleTime(mThumid, dtPage1, mSytle, mPageNumber[i], mBook.BookModel);
-
+                        // into the mWidth by mHeight slot. A page that renders to null leaves its
+                        // slot empty.
+                        Bitmap mThumid;
+                        Graphics mGph;
                         if (mThumidImage != null)
+                        {
+                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+
+                            mGph = Graphics.FromImage(mThumid);
+                            mGph.DrawImage(mThumidImage, 0, K);
+                            mGph.Dispose();
+
+                            // Title and date go on the single-page composite before it is scaled,
+                            // so their coordinates are in that composite's pixels.
+                            mThumid = addTitleTime(mThumid, dtPage1, mSytle, mPageNumber[i], mBook.BookModel);
+
                             graphics.DrawImage(mThumid, 0, 0, mWidth, mHeight);
+                        }
                         graphics.ResetTransform();//清除坐标移动 
                         // Takes the next page number for the second half of the same sheet.
                         i++;
@@ -259,16 +264,18 @@ namespace ElroTo
                             mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage2);
 
 
-                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
-
-                            mGph = Graphics.FromImage(mThumid);
-                            mGph.DrawImage(mThumidImage, 0, K);
-                            mGph.Dispose();
-
-                            mThumid = addTitleTime(mThumid, dtPage2, mSytle, mPageNumber[i], mBook.BookModel);
-
                             if (mThumidImage != null)
+                            {
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+
+                                mGph = Graphics.FromImage(mThumid);
+                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.Dispose();
+
+                                mThumid = addTitleTime(mThumid, dtPage2, mSytle, mPageNumber[i], mBook.BookModel);
+
                                 graphics.DrawImage(mThumid, 20, 0, mWidth, mHeight);
+                            }
                             graphics.ResetTransform();//清除坐标移动 
                         }
                         break;
@@ -311,17 +318,19 @@ namespace ElroTo
                         mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage3);
 
 
-                        mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
-
-                        mGph = Graphics.FromImage(mThumid);
-                        mGph.DrawImage(mThumidImage, 0, K);
-                        mGph.Dispose();
-
-                        mThumid = addTitleTime(mThumid, dtPage3, mSytle, mPageNumber[i], mBook.BookModel);
-
-
                         if (mThumidImage != null)
+                        {
+                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+
+                            mGph = Graphics.FromImage(mThumid);
+                            mGph.DrawImage(mThumidImage, 0, K);
+                            mGph.Dispose();
+
+                            mThumid = addTitleTime(mThumid, dtPage3, mSytle, mPageNumber[i], mBook.BookModel);
+
+
                             graphics.DrawImage(mThumid, 0, 0, mWidth, mHeight);
+                        }
 
                         // Quadrants are filled in the order top-left, top-right, bottom-left,
                         // bottom-right, each mWidth by mHeight with 20 pixel gaps. Each later
@@ -350,15 +359,17 @@ namespace ElroTo
                             mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage4);
 
 
-                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
-
-                            mGph = Graphics.FromImage(mThumid);
-                            mGph.DrawImage(mThumidImage, 0, K);
-                            mGph.Dispose();
-
-                            mThumid = addTitleTime(mThumid, dtPage4, mSytle, mPageNumber[i], mBook.BookModel);
                             if (mThumidImage != null)
+                            {
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+
+                                mGph = Graphics.FromImage(mThumid);
+                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.Dispose();
+
+                                mThumid = addTitleTime(mThumid, dtPage4, mSytle, mPageNumber[i], mBook.BookModel);
                                 graphics.DrawImage(mThumid, mWidth + 20, 0, mWidth, mHeight);
+                            }
                             i++;
                         }
 
@@ -386,15 +397,17 @@ namespace ElroTo
                             mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage5);
 
 
-                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
-
-                            mGph = Graphics.FromImage(mThumid);
-                            mGph.DrawImage(mThumidImage, 0, K);
-                            mGph.Dispose();
-
-                            mThumid = addTitleTime(mThumid, dtPage5, mSytle, mPageNumber[i], mBook.BookModel);
                             if (mThumidImage != null)
+                            {
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+
+                                mGph = Graphics.FromImage(mThumid);
+                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.Dispose();
+
+                                mThumid = addTitleTime(mThumid, dtPage5, mSytle, mPageNumber[i], mBook.BookModel);
                                 graphics.DrawImage(mThumid, new Rectangle(0, mHeight + 20, mWidth, mHeight));
+                            }
                             i++;
                         }
                         if (i < mPageNumber.Length)
@@ -419,15 +432,17 @@ namespace ElroTo
                             mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage6);
 
 
-                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
-
-                            mGph = Graphics.FromImage(mThumid);
-                            mGph.DrawImage(mThumidImage, 0, K);
-                            mGph.Dispose();
-
-                            mThumid = addTitleTime(mThumid, dtPage6, mSytle, mPageNumber[i], mBook.BookModel);
                             if (mThumidImage != null)
+                            {
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+
+                                mGph = Graphics.FromImage(mThumid);
+                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.Dispose();
+
+                                mThumid = addTitleTime(mThumid, dtPage6, mSytle, mPageNumber[i], mBook.BookModel);
                                 graphics.DrawImage(mThumid, new Rectangle(mWidth + 20, mHeight + 20, mWidth, mHeight));
+                            }
                         }
                         break;
                 }

@@ -363,14 +363,15 @@ namespace ElroTo
             // obnovikTool.DigitalPageNumber turns the typed list, in the form the hint shows such
             // as "1,2,3" or "2-4", into page numbers; null means it could not.
             int[] temp = obnovikTool.DigitalPageNumber(textInput.Text);
-            // On failure the preview and arrows are cleared; nonblank input is reported and
-            // replaced by mText, the last accepted text, which raises this handler again and
+            // On failure the page list, preview and arrows are cleared; nonblank input is reported
+            // and replaced by mText, the last accepted text, which raises this handler again and
             // re-parses that text.
             if (temp == null)
             {
                 txtPageNumber.Enabled = true;
 
                 mPageNumber = 0;
+                mPrintPageNumber = new int[0];
                 picBtnRight.Enabled = false;
                 picBtnLeft.Enabled = false;
                 picImage.Image = null;
@@ -484,6 +485,12 @@ namespace ElroTo
                 // keep the text to at most two digits.
                 if (dudCount.Text.Length == 0) dudCount.Text = "1";
                 mSize = int.Parse(dudCount.Text);
+                // A cleared or unreadable page list prints nothing.
+                if (mPrintPageNumber.Length == 0)
+                {
+                    MessageBox.Show("请正确输入页码", "提示！");
+                    return;
+                }
                 mPrintPageID = new long[] { 1 };
                 // The progress dialog receives the one-based page list, copies, pages per sheet
                 // (1, 2 or 4), the selected printer name and whether the template background is
@@ -776,8 +783,8 @@ namespace ElroTo
             }
             initPicImage(mPageNumber);
             // Set just before the page box changes, so its TextChanged handler skips once instead
-            // of rendering the same page again.
-            txtPN_bs = true;
+            // of rendering the same page again; an unchanged box raises no TextChanged to skip.
+            txtPN_bs = txtPageNumber.Text != Convert.ToString(mPageNumber + 1);
             txtPageNumber.Text = Convert.ToString(mPageNumber + 1);
         }
 
@@ -816,7 +823,7 @@ namespace ElroTo
             }
             
             initPicImage(mPageNumber);
-            txtPN_bs = true;
+            txtPN_bs = txtPageNumber.Text != Convert.ToString(mPageNumber + 1);
             txtPageNumber.Text = Convert.ToString(mPageNumber + 1);
         }
 

@@ -163,7 +163,8 @@ namespace ElroTo
 
         /// <summary>
         /// A null bitmap only moves the bar. Otherwise the sheet goes to the named printer with
-        /// mSize copies, and StandardPrintController keeps the status dialog from appearing.
+        /// mSize copies, and StandardPrintController keeps the status dialog from appearing. A
+        /// sheet that cannot be printed stops the job, says so and closes the form.
         /// </summary>
         private void printOk(Bitmap bitmap)
         {
@@ -193,6 +194,9 @@ namespace ElroTo
             }
             catch
             {
+                startPrintImage.Stop();
+                MessageBox.Show("打印失败，请检查打印机！", "提示");
+                Close();
                 return;
             }
         }

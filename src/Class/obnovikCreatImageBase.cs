@@ -606,11 +606,9 @@ namespace ElroTo.Class
                     {
                         //新样式moveto
                         case 0:
-                            // Every moveto replaces graphicsPath, so only segments after the last
-                            // code 0 are filled; here a close only skips a point and gathers
-                            // nothing.
-                            graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
-                            graphicsPath.FillMode = System.Drawing.Drawing2D.FillMode.Winding;
+                            // Every moveto starts a new figure in the same path, so all contours
+                            // are filled together; here a close only skips a point.
+                            graphicsPath.StartFigure();
                             break;
 
                         //线lineto
@@ -625,10 +623,12 @@ namespace ElroTo.Class
                             point[0] = array[sum];
                             point[1] = array[sum + 1];
                             point[2] = array[sum + 2];
-                            // The three quadratic points go straight to AddCurve, a cardinal
-                            // spline that passes through the middle control point, so the same
-                            // data is shaped differently from getTextPathGraphic.
-                            graphicsPath.AddCurve(point);
+                            // The quadratic becomes the cubic Bézier whose control points lie
+                            // two thirds of the way from each end towards its control point.
+                            graphicsPath.AddBezier(point[0],
+                                new PointF(point[0].X + 2 * (point[1].X - point[0].X) / 3, point[0].Y + 2 * (point[1].Y - point[0].Y) / 3),
+                                new PointF(point[2].X + 2 * (point[1].X - point[2].X) / 3, point[2].Y + 2 * (point[1].Y - point[2].Y) / 3),
+                                point[2]);
                             sum += 2;
                             break;
 
@@ -778,7 +778,10 @@ namespace ElroTo.Class
                             point[0] = array[sum];
                             point[1] = array[sum + 1];
                             point[2] = array[sum + 2];
-                            graphicsPath.AddCurve(point);
+                            graphicsPath.AddBezier(point[0],
+                                new PointF(point[0].X + 2 * (point[1].X - point[0].X) / 3, point[0].Y + 2 * (point[1].Y - point[0].Y) / 3),
+                                new PointF(point[2].X + 2 * (point[1].X - point[2].X) / 3, point[2].Y + 2 * (point[1].Y - point[2].Y) / 3),
+                                point[2]);
                             sum += 2;
                             break;
 
@@ -797,7 +800,7 @@ namespace ElroTo.Class
                         case 4:
                             sum += 1;
                             // As in getTextPathGraphic, contours reach the fill only through code
-                            // 4, while quadratics go to AddCurve directly, as in
+                            // 4, while quadratics become cubic Béziers, as in
                             // show_patadata_image.
                             graphicsPath2.AddPath(graphicsPath, false);
                             graphicsPath.Dispose();

@@ -196,6 +196,8 @@ namespace ElroTo.Class
                 if (sText_buffer != null && sText_buffer.Length != 0)
                 {
                     stext = System.Text.Encoding.Default.GetBytes(sText_buffer);
+                    // Padded with a zero byte to the even length that setText is given below.
+                    Array.Resize(ref stext, (stext.Length + 1) & (~1));
                     textBuff = Marshal.AllocHGlobal(Convert.ToInt32(stext.Length));
                     Marshal.Copy(stext, 0, textBuff, Convert.ToInt32(stext.Length));
 
@@ -290,7 +292,8 @@ namespace ElroTo.Class
                                             {
                                                 imageT3 = System.Drawing.Image.FromStream(sm1);
                                                 //draw function IN pc:
-                                                gra.DrawImage(imageT3, new RectangleF(0, 0, imageT3.Width * mMx, imageT3.Height * mMy));
+                                                // Without a scale set, the image keeps its own size.
+                                                gra.DrawImage(imageT3, new RectangleF(0, 0, imageT3.Width * (mMx == 0 ? 1 : mMx), imageT3.Height * (mMy == 0 ? 1 : mMy)));
                                             }
                                             catch (Exception ex1)
                                             {
@@ -507,6 +510,9 @@ namespace ElroTo.Class
                 }// end of the while
 
                 destroyParser(pParser);
+                Marshal.FreeHGlobal(inputBuff);
+                Marshal.FreeHGlobal(imageBuff);
+                Marshal.FreeHGlobal(textBuff);
                 creatOBJ.jz_over();
 
                 if (!mModeT3)
@@ -540,7 +546,7 @@ namespace ElroTo.Class
                 return null;
             }
             Pages book1 = (Pages)tem[0];
-            string[] str = { obnovikAppPages.M_PAGE_ID, obnovikAppPages.M_PAGE_TITLE,obnovikAppPages.M_PAGE_CONTENT, obnovikAppPages.M_PAGE_IMAGE_BUFFER, obnovikAppPages.M_PAGE_TEXT_BUFFER,obnovikAppPages.M_PAGE_THUMBNAIL};
+            string[] str = { obnovikAppPages.M_PAGE_ID, obnovikAppPages.M_PAGE_TITLE,obnovikAppPages.M_PAGE_MODIFIED_TIME,obnovikAppPages.M_PAGE_CONTENT, obnovikAppPages.M_PAGE_IMAGE_BUFFER, obnovikAppPages.M_PAGE_TEXT_BUFFER,obnovikAppPages.M_PAGE_THUMBNAIL};
 
             ArrayList book2 = SQLinks.selectPages(sBook.BookDataSrc, str, "where _id='" + book1.PageID + "'");
             book1 = (Pages)book2[0];
@@ -570,9 +576,13 @@ namespace ElroTo.Class
         {
             SQLiteLinks SQLinks = new SQLiteLinks();
             Pages book1 = new Pages();
-            string[] str = { obnovikAppPages.M_PAGE_ID, obnovikAppPages.M_PAGE_TITLE,obnovikAppPages.M_PAGE_CONTENT, obnovikAppPages.M_PAGE_IMAGE_BUFFER, obnovikAppPages.M_PAGE_TEXT_BUFFER,obnovikAppPages.M_PAGE_THUMBNAIL};
+            string[] str = { obnovikAppPages.M_PAGE_ID, obnovikAppPages.M_PAGE_TITLE,obnovikAppPages.M_PAGE_MODIFIED_TIME,obnovikAppPages.M_PAGE_CONTENT, obnovikAppPages.M_PAGE_IMAGE_BUFFER, obnovikAppPages.M_PAGE_TEXT_BUFFER,obnovikAppPages.M_PAGE_THUMBNAIL};
 
             ArrayList book2 = SQLinks.selectPages(sBook.BookDataSrc, str, "where _id='" + pageId + "'");
+            if (book2.Count == 0)
+            {
+                return null;
+            }
             book1 = (Pages)book2[0];
             return getBitmap(null, book1.PageContent, book1.PageImageBuffer, book1.PageTextBuffer);
 

@@ -70,9 +70,10 @@ namespace ElroTo.Tests
             Assert.Equal("2", ((TextBox)Field(print, "txtPageNumber")).Text);
             ((TextBox)Field(print, "txtPageNumber")).Text = "4";
             Assert.Equal(3, Field(print, "mPageNumber"));
-            // Empty text clears the preview without a message.
+            // Empty text clears the preview and the page list without a message.
             ((TextBox)Field(print, "textInput")).Text = "";
             Assert.Null(((PictureBox)Field(print, "picImage")).Image);
+            Assert.Empty((int[])Field(print, "mPrintPageNumber"));
             print.Dispose();
         }
 
@@ -88,6 +89,54 @@ namespace ElroTo.Tests
             Assert.True(Pump(() => Pdfs().Length > before.Length, 20000));
             string pdf = Pdfs().Except(before).Single();
             Assert.True(Pump(() => { try { return Pages(pdf) == 2; } catch { return false; } }, 10000));
+
+            // A printer that cannot be had stops the job with a message.
+            progress = new obnovikPrintProgress(new[] { 1 }, 1, 1, "NoSuchPrinter", false, book);
+            Assert.Single(Dismissing(() => { progress.Show(); Pump(() => progress.IsDisposed, 10000); }));
+        }
+
+        [Fact]
+        public void SheetsPlaceEachPageBelowItsTitleStrip()
+        {
+            using (Device t3 = new Device("T3V1"))
+            {
+                Device.Script("fill", t3.FolderDb, "课堂笔记", "2");
+                obnovikAppDef.mUSBList.Clear();
+                obnovikAppDef.mUSBList.Add(new obnovikUSB { mUSBMode = "T3V1", mUSBPath = t3.FolderDb, mDriver = "/" });
+                obnovikMainForm main = new obnovikMainForm();
+                main.Show();
+                Books book = ((obnovikWidgetListItem[])Field(main, "obnovikListItem"))[0].getBooks();
+                Close(main);
+
+                // One page to a sheet: the page keeps the size it was rendered at, 54 pixels down.
+                Bitmap sheet = Sheet(book, new[] { 1 }, 1);
+                obnovikCreatImageT4.setSize(542, 646);
+                obnovikCreatImageT4.setMaxtri(542 / book.BookDrawWidth, 646 / book.BookDrawHeight);
+                Pages page = null;
+                Assert.InRange(Bottom(sheet) - Bottom(obnovikCreatImageT4.getBitmapByPageNumber(book, 1, ref page)), 53, 55);
+
+                // A page number the book lacks leaves its slot empty.
+                Assert.NotNull(Sheet(book, new[] { 1, 9 }, 2));
+            }
+        }
+
+        static Bitmap Sheet(Books book, int[] pages, int style)
+        {
+            Bitmap sheet = null;
+            StartPrintImage printer = new StartPrintImage();
+            printer.argChange += (n, bitmap) => sheet = bitmap;
+            printer.startPrint(pages, 1, style, false, book);
+            Pump(() => sheet != null, 10000);
+            return sheet;
+        }
+
+        /// <summary>The lowest row that holds a drawn pixel.</summary>
+        static int Bottom(Bitmap bitmap)
+        {
+            for (int y = bitmap.Height - 1; y >= 0; y--)
+                for (int x = 0; x < bitmap.Width; x++)
+                    if (bitmap.GetPixel(x, y).A != 0) return y;
+            return -1;
         }
 
         [Fact]

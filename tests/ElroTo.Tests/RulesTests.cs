@@ -1,5 +1,6 @@
 // Rules the jobs rest on that need no device or window.
 using System;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using ElroTo.Class;
@@ -64,6 +65,22 @@ namespace ElroTo.Tests
             Assert.Equal(Books.getT4ThumidImage(4).GetPixel(0, 0), Books.getT4ThumidImage(5).GetPixel(0, 0));
             Assert.NotEqual(Books.getT3ThumidImage(0).GetPixel(0, 0), Books.getT3ThumidImage(8).GetPixel(0, 0));
             Assert.Equal(Books.getT3ThumidImage(0).GetPixel(0, 0), Books.getT3ThumidImage(12).GetPixel(0, 0));
+        }
+
+        [Fact]
+        public void PathDataFillsEveryContourAndBendsQuadraticsLikeBeziers()
+        {
+            // Two squares, each its own contour, then an arch from (110,190) over (150,110) to
+            // (190,190), whose Bézier peaks at y 150.
+            obnovikCreatImageBase renderer = new obnovikCreatImageBase();
+            renderer.jz_pathdata(new float[] { 10, 10, 40, 10, 40, 40, 10, 40, 60, 10, 90, 10, 90, 40, 60, 40, 110, 190, 150, 110, 190, 190, 110, 190 },
+                new byte[] { 0, 1, 1, 1, 4, 0, 1, 1, 1, 4, 0, 2, 1, 4 });
+            renderer.jz_ys(Color.Black.ToArgb());
+            Bitmap image = renderer.show_patadata_image(new Bitmap(200, 200));
+            Assert.Equal(255, image.GetPixel(25, 25).A);
+            Assert.Equal(255, image.GetPixel(75, 25).A);
+            Assert.Equal(255, image.GetPixel(150, 170).A);
+            Assert.Equal(0, image.GetPixel(150, 125).A);
         }
 
         [Fact]

@@ -2,6 +2,7 @@
 // path and the seeded templates.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -219,6 +220,22 @@ namespace ElroTo.Tests
             Pump(() => false, 300);
             main.Hide();
             main.Dispose();
+        }
+
+        /// <summary>Runs act, closing each message box it shows, and returns their captions.</summary>
+        internal static List<string> Dismissing(Action act)
+        {
+            List<string> captions = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name == "MessageBoxForm") { captions.Add(f.Text); f.Close(); return; }
+            };
+            timer.Start();
+            try { act(); }
+            finally { timer.Dispose(); }
+            return captions;
         }
 
         internal static T Open<T>() where T : Form
