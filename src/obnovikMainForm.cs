@@ -464,13 +464,21 @@ namespace ElroTo
         {
             // Order matters: initUSB picks the starting mode and builds the first list, setEvent
             // then subscribes to job events, and the captions are drawn once mStrOption is set.
-            // Any exception is swallowed, and in that case the form stays disabled.
+            // A first list that cannot be built is reported and the form still opens, so another
+            // path can be chosen; any other exception is swallowed and leaves the form disabled.
             try
             {
                 this.toolTip1.SetToolTip(palbtnHelp, "帮助");
                 this.toolTip1.SetToolTip(palbtnMin, "最小化");
                 this.toolTip1.SetToolTip(palbtnClose, "关闭");
-                initUSB();
+                try
+                {
+                    initUSB();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("记事本列表读取失败：" + ex.Message, "提示");
+                }
 
                 setEvent();
                 GrapBtnString();
@@ -586,7 +594,19 @@ namespace ElroTo
                 else
                 {
                     //从备份界面跳转到还原界面
-                    if (mStrOption == "备份") { clickRecoBtn(); }
+                    // A running job keeps the backup list, whose rows its events name by index,
+                    // so the switch waits until the job has ended.
+                    if (mStrOption == "备份")
+                    {
+                        if (mCLSDataManage.getState())
+                        {
+                            new System.Threading.Thread(new System.Threading.ThreadStart(sThreadUSBState)).Start();
+                        }
+                        else
+                        {
+                            clickRecoBtn();
+                        }
+                    }
                     picBtnBackup.Enabled = false;
                     picBtnBackup.BackgroundImage = ElroTo.Properties.Resources.zp_tab_backup_dismis;
                 }
@@ -853,6 +873,7 @@ namespace ElroTo
                 picBtnBackup.Enabled = false;
                 picBtnBackup.BackgroundImage = ElroTo.Properties.Resources.zp_tab_backup_dismis;
                 clickRecoBtn();
+                return;
             }
             // Tab visuals: the restore tab is switched off and the backup tab on.
             picBtnResc.setState(false);
@@ -985,6 +1006,13 @@ namespace ElroTo
             // thread; it reaches controls only through setInitList.
             System.Threading.Thread.Sleep(50);
             setInitList();
+        }
+
+        private void sThreadUSBState()
+        {
+            // Checks the USB state again on the UI thread every half second while a job runs.
+            System.Threading.Thread.Sleep(500);
+            setUSBState();
         }
         #endregion
         #endregion

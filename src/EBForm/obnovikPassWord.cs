@@ -22,8 +22,8 @@ namespace ElroTo.EBForm
         private string mPassWord = "";
         private long mData;
         /// <summary>
-        /// Static, so it is shared by every instance; only OK sets it true and only Cancel sets it
-        /// false, and closing the window any other way leaves it unchanged.
+        /// Static, so it is shared by every instance; each dialog clears it when it loads and only
+        /// OK sets it true, so closing the window any other way reads as Cancel.
         /// </summary>
         public static bool mOk = false;
         /// <summary>
@@ -64,8 +64,9 @@ namespace ElroTo.EBForm
         }
         private void obnovikPassWord_Load(object sender, EventArgs e)
         {
-            // Clears any earlier text and puts the caret in the password box so typing can start
-            // at once.
+            // Clears any earlier text and answer and puts the caret in the password box so typing
+            // can start at once.
+            mOk = false;
             this.txtPassWord.Focus();
             this.txtPassWord.Text = "";
         }

@@ -23,13 +23,15 @@ namespace ElroTo.USB
         #region 线程
 
         /// <summary>
-        /// Does nothing while a worker exists, so calling it twice starts only one thread.
+        /// Does nothing while a worker exists, so calling it twice starts only one thread. The
+        /// worker is a background thread, so it does not keep the process alive.
         /// </summary>
         public void Start()
         {
             if (mThread == null)
             {
                 mThread = new Thread(Worker);
+                mThread.IsBackground = true;
                 mThread.Start();
             }
         }

@@ -88,15 +88,15 @@ namespace ElroTo.USB {
 			try {
 				string logicDisk = null;
 				//prepare partition specific of the driver
-				string diskPartition = "Disk #" + physicalSerialNumber;
+				string diskPartition = "Disk #" + physicalSerialNumber + ",";
 				ManagementObjectSearcher query = new ManagementObjectSearcher("SELECT * FROM Win32_LogicalDiskToPartition");
 				ManagementObjectCollection queryCollection = query.Get();
 				foreach (ManagementObject mo in queryCollection) {
 					string antecedent = mo["Antecedent"].ToString();
 					string physicalDiskPartition = GetValue(antecedent, REG_DISKPARTITION);
 					// Partition IDs look like "Disk #1, Partition #0". Only the prefix up to the
-					// disk number is compared, and the first matching mapping supplies the drive
-					// letter.
+					// comma after the disk number is compared, so disk 1 does not match disk 10,
+					// and the first matching mapping supplies the drive letter.
 					if (String.Compare(physicalDiskPartition, 0, diskPartition, 0, diskPartition.Length) == 0) {
 						string dependent = mo["Dependent"].ToString();
 						logicDisk = GetValue(dependent, REG_LOGICALDISK);

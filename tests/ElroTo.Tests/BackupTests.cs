@@ -1,5 +1,6 @@
 // Backup, restore and delete through the main window's job queue, checked with SQL.
 using System;
+using System.Collections;
 using System.Data.SQLite;
 using System.IO;
 using System.Windows.Forms;
@@ -156,8 +157,15 @@ namespace ElroTo.Tests
             obnovikWidgetListItem row = Rows(main)[0];
             Call(main, "ListItemClick", "0");
             Pump(() => false, 1000);
+            // As the login form's pull handler does.
             device.Pull();
+            obnovikAppDef.mUSBList.Clear();
+            main.setUSBState();
             Assert.True(Pump(() => row.getBooks().BooksState == (int)bookState.faild, 5000));
+            // The window goes back to restore once the job has ended, and the outcome is kept
+            // for the backup list.
+            Assert.True(Pump(() => "还原".Equals(Field(main, "mStrOption")), 3000));
+            Assert.Equal((int)bookState.faild, ((Books)((ArrayList)Field(main, "mBFBookList"))[0]).BooksState);
             Close(main);
         }
 

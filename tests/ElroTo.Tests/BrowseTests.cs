@@ -109,6 +109,11 @@ namespace ElroTo.Tests
             Books book = Rows(main)[0].getBooks();
             Assert.True(obnovikAppDef.getByteAgreement(Key(book, " 1234 "), book.BookLockKey));
             Assert.False(obnovikAppDef.getByteAgreement(Key(book, "4321"), book.BookLockKey));
+            // A later dialog closed without OK reads as Cancel.
+            obnovikPassWord dialog = new obnovikPassWord(book.BookData);
+            dialog.Show();
+            dialog.Close();
+            Assert.False(obnovikPassWord.mOk);
             Close(main);
         }
 

@@ -172,6 +172,13 @@ namespace ElroTo.Tests
             Assert.Equal(2, ((Panel)Field(main, "pal")).Controls.Count);
             Close(main);
             File.Delete(db);
+
+            // A kept path that cannot be read is reported, and the window still opens.
+            obnovikAppDef.writeFile("");
+            main = new obnovikMainForm();
+            Assert.Single(Dismissing(() => main.Show()));
+            Assert.True(main.Enabled);
+            Close(main);
         }
 
         [Fact]
