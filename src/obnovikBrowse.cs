@@ -83,10 +83,10 @@ namespace ElroTo
 
         /// <summary>
         /// The thumbnail thread reads this flag after each loaded image. Load sets it true and the
-        /// close button sets it false, which stops the thread at its next check. Because it is
-        /// static, every open window of this type shares it.
+        /// close button sets it false, which stops the thread at its next check. Each window has
+        /// its own.
         /// </summary>
-        private static bool mStopInitSmallPic = false;
+        private bool mStopInitSmallPic = false;
 
         private Cursor myCursor_left_normal;
 
@@ -568,8 +568,9 @@ namespace ElroTo
         /// Runs on a worker thread with its own SQLiteLinks, loading each remaining thumbnail from
         /// index 10 and passing the decoded image to setSmallPic. It writes only the mPages entries
         /// from 10 upward, which initSmallPage does not touch. After each image is passed on, it
-        /// reads mStopInitSmallPic and stops once the close button has set it false. Pages whose
-        /// query returns null are skipped without that check.
+        /// reads mStopInitSmallPic and stops once the close button has set it false, or at once
+        /// when the window is already gone. Pages whose query returns null are skipped without
+        /// that check.
         /// </summary>
         private void ThreadInitSmallPic()
         {
@@ -594,7 +595,15 @@ namespace ElroTo
 
                     MemoryStream ms = new MemoryStream(mPages[i].PageThumbnail);
                     Image image = Image.FromStream(ms);
-                    setSmallPic(i, image);
+                    try
+                    {
+                        setSmallPic(i, image);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The window was closed some other way, so there is nothing to load into.
+                        break;
+                    }
                     if (!mStopInitSmallPic)
                     {
                         break;

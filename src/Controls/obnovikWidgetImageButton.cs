@@ -1,9 +1,9 @@
 /*
  * Draws a flat button that shows an image centred on the parent's background colour and looks
- * pressed while the mouse is held down. Every paint is first drawn into a bitmap kept for the life
- * of the control and then copied to the screen in one call. The mouse handlers only flip the
- * pressed flag and invalidate, so all drawing stays in OnPaint. The image's top-left pixel colour
- * is treated as transparent when it is drawn.
+ * pressed while the mouse is held down. Every paint is first drawn into a bitmap kept while the
+ * control keeps its size and then copied to the screen in one call. The mouse handlers only flip
+ * the pressed flag and invalidate, so all drawing stays in OnPaint. The image's top-left pixel
+ * colour is treated as transparent when it is drawn.
  */
 using System.ComponentModel;
 using System.Drawing;
@@ -23,7 +23,7 @@ namespace ElroTo.Controls
         bool bPushed;
         /// <summary>
         /// Created on the first paint at the client size of that moment and reused by every later
-        /// paint.
+        /// paint until the client size changes; disposed with the control.
         /// </summary>
         private Bitmap m_bmpOffscreen;
         private System.ComponentModel.IContainer components;
@@ -39,8 +39,9 @@ namespace ElroTo.Controls
         {
 
 
-            if (m_bmpOffscreen == null)
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.ClientSize)
             {
+                if (m_bmpOffscreen != null) m_bmpOffscreen.Dispose();
                 m_bmpOffscreen = new Bitmap(this.ClientSize.Width,
                    this.ClientSize.Height);
             }
@@ -102,6 +103,7 @@ namespace ElroTo.Controls
                 gr_dc.DrawRectangle(new Pen(Color.Black), rec);
 
             }
+            gr_dc.Dispose();
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
             base.OnPaint(e);
         }
@@ -134,6 +136,7 @@ namespace ElroTo.Controls
             // Copies the image into a Bitmap so GetPixel can read the top-left pixel.
             Bitmap b = new Bitmap(image);
             Color color = b.GetPixel(0, 0);
+            b.Dispose();
             return color;
         }
         public Image Image
@@ -153,6 +156,10 @@ namespace ElroTo.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (m_bmpOffscreen != null))
+            {
+                m_bmpOffscreen.Dispose();
             }
             base.Dispose(disposing);
         }

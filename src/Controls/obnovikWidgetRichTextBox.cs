@@ -1,6 +1,7 @@
 /*
- * Makes a rich text box paint itself with a transparent background; the style bit that permits
- * transparency is set first, because BackColor does not accept Color.Transparent without it.
+ * Makes a rich text box with a transparent background; the style bit that permits transparency is
+ * set first, because BackColor does not accept Color.Transparent without it. The text itself is
+ * still drawn by the native control.
  */
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ namespace ElroTo.Controls
     {
         public obnovikWidgetRichTextBox()
         {
-            SetStyle(ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             BackColor = Color.Transparent;
         }
 

@@ -97,6 +97,12 @@ namespace ElroTo.Tests
             Assert.Same(thumbnails[40], strip.Controls[0]);
             StartTests.Pump(() => false, 500);
             browse.Dispose();
+
+            // Closed while its thumbnails still load, the window leaves its loader nothing to do.
+            browse = new obnovikBrowse(Rows(main)[0].getBooks());
+            browse.Show();
+            browse.Dispose();
+            StartTests.Pump(() => false, 2000);
             Close(main);
         }
 
