@@ -491,8 +491,8 @@ namespace ElroTo
             for (int i = 0; i < shows; i++)
             {
                 // Each page's full row, thumbnail bytes included, is queried again by its PageID.
-                // When the query returns null, the box keeps only its frame, while mPages[i] still
-                // holds the list row.
+                // When the query returns null or no row, the box keeps only its frame, while
+                // mPages[i] still holds the list row.
                 if (mPages[i] == null)
                 {
                     mPages[i] = (Pages)mPageList[i];
@@ -502,7 +502,7 @@ namespace ElroTo
                     ArrayList arrayList = sqLiteLinks.selectPages(mBook.BookDataSrc, queryArray,
                         "where _id='" + mPages[i].PageID + "'");
 
-                    if (arrayList == null)
+                    if (arrayList == null || arrayList.Count == 0)
                     {
                         continue;
                     }
@@ -569,8 +569,8 @@ namespace ElroTo
         /// index 10 and passing the decoded image to setSmallPic. It writes only the mPages entries
         /// from 10 upward, which initSmallPage does not touch. After each image is passed on, it
         /// reads mStopInitSmallPic and stops once the close button has set it false, or at once
-        /// when the window is already gone. Pages whose query returns null are skipped without
-        /// that check.
+        /// when the window is already gone. Pages whose query returns null or no row, as when the
+        /// device is pulled out, are skipped without that check.
         /// </summary>
         private void ThreadInitSmallPic()
         {
@@ -587,7 +587,7 @@ namespace ElroTo
                         obnovikAppPages.M_PAGE_TEXT_BUFFER, obnovikAppPages.M_PAGE_MODIFIED_TIME,  obnovikAppPages.M_PAGE_THUMBNAIL};
                     ArrayList arrayList = sqLiteLinks.selectPages(mBook.BookDataSrc, queryArray,
                         "where _id='" + mPages[i].PageID + "'");
-                    if (arrayList == null)
+                    if (arrayList == null || arrayList.Count == 0)
                     {
                         continue;
                     }

@@ -103,6 +103,14 @@ namespace ElroTo.Tests
             browse.Show();
             browse.Dispose();
             StartTests.Pump(() => false, 2000);
+
+            // A notebook gone while its thumbnails load leaves the rest of them blank.
+            browse = new obnovikBrowse(Rows(main)[0].getBooks());
+            browse.Show();
+            File.Move(device.FolderDb, device.FolderDb + ".gone");
+            StartTests.Pump(() => false, 2000);
+            File.Move(device.FolderDb + ".gone", device.FolderDb);
+            browse.Dispose();
             Close(main);
         }
 
