@@ -687,9 +687,9 @@ namespace ElroTo
                         clsTmpbook.BookDrawHeight = 941;
                         break;
                 }
-                // The state starts at 0 and is then overwritten by any remembered outcome with the
-                // same id and title in the current mode.
-                clsTmpbook.BooksState = 0;
+                // The state starts as waiting and is then overwritten by any remembered outcome with
+                // the same id and title in the current mode.
+                clsTmpbook.BooksState = (int)bookState.waite;
                 // BookNowOption is 0 in restore mode and 1 in backup mode.
                 if (mStrOption == "还原")
                 {

@@ -246,12 +246,12 @@ namespace ElroTo.Controls
                     {
                          // ProgressBar throws ArgumentOutOfRangeException for values outside
                          // Minimum..Maximum; with Maximum 120, a value of 121 switches the row to
-                         // state 3 instead of moving the bar.
+                         // the failed state instead of moving the bar.
                          prgBookProgress.Value = value;
                     }
                     catch
                     {
-                        setBookState(3);
+                        setBookState((int)bookState.faild);
                     }
                 
             }
@@ -276,7 +276,7 @@ namespace ElroTo.Controls
                 switch (value)
                 {
                     //未备份
-                    case 0:
+                    case (int)bookState.waite:
                         // BookNowOption 0 selects the restore wording and caption; any other value
                         // selects the backup wording.
                         if (mBook.BookNowOption == 0)
@@ -293,7 +293,7 @@ namespace ElroTo.Controls
                         backgroundImage = Properties.Resources.zp_list_normal;
                         break;
                     //正在备份
-                    case 1:
+                    case (int)bookState.running:
                         if (mBook.BookNowOption == 0)
                         {
                             labState = "正在还原";
@@ -313,7 +313,7 @@ namespace ElroTo.Controls
                         backgroundImage = Properties.Resources.zp_esc_list_normal;
                         break;
                     //备份成功
-                    case 2:
+                    case (int)bookState.ok:
                         if (mBook.BookNowOption == 0)
                         {
                             labState = "还原成功";
@@ -334,7 +334,7 @@ namespace ElroTo.Controls
                         backgroundImage = Properties.Resources.zp_list_normal;
                         break;
                     //备份失败
-                    case 3:
+                    case (int)bookState.faild:
                         if (mBook.BookNowOption == 0)
                         {
                             labState = "还原失败";
@@ -353,7 +353,7 @@ namespace ElroTo.Controls
                         backgroundImage = Properties.Resources.zp_list_normal;
                         break;
                     //正在取消
-                    case 4:
+                    case (int)bookState.cancel:
                         labState = "正在取消";
                         // Disabling the button blocks a second cancel; btnExecueText is not
                         // changed here, so the caption left by the previous state stays.
@@ -362,7 +362,7 @@ namespace ElroTo.Controls
                         backgroundImage = Properties.Resources.zp_esc_list_normal;
                         break;
                     //已取消备份
-                    case 5:
+                    case (int)bookState.cancel_finish:
                         if (mBook.BookNowOption == 0)
                         {
                             labState = "还原已取消";
