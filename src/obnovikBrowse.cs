@@ -306,14 +306,10 @@ namespace ElroTo
             // Each resource bitmap becomes a cursor through the icon handle from GetHicon. The
             // four cursors are the normal and pressed forms of the left (previous page) and right
             // (next page) pointers used over picBitmap.
-            Bitmap left_normal = Resources.zp_myCursor_left_normal;
-            myCursor_left_normal = new Cursor(((Bitmap)left_normal).GetHicon());
-            left_normal = Resources.zp_myCursor_left_press;
-            myCursor_left_press = new Cursor(((Bitmap)left_normal).GetHicon());
-            left_normal = Resources.zp_myCursor_right_normal;
-            myCursor_right_normal = new Cursor(((Bitmap)left_normal).GetHicon());
-            left_normal = Resources.zp_myCursor_right_press;
-            myCursor_right_press = new Cursor(((Bitmap)left_normal).GetHicon());
+            myCursor_left_normal = new Cursor(Resources.zp_myCursor_left_normal.GetHicon());
+            myCursor_left_press = new Cursor(Resources.zp_myCursor_left_press.GetHicon());
+            myCursor_right_normal = new Cursor(Resources.zp_myCursor_right_normal.GetHicon());
+            myCursor_right_press = new Cursor(Resources.zp_myCursor_right_press.GetHicon());
 
 
         }
@@ -328,7 +324,7 @@ namespace ElroTo
             }
 
             //如果物理页数少，则不显示进度条
-            if (mPageList.Count < 100)
+            if (mPageList.Count < M_MPAGE_BASE_LEN)
             {
                 hScrollBar1.Hide();
                 hScrollBar1.Visible = false;
@@ -427,7 +423,7 @@ namespace ElroTo
 
             // Books under 100 pages put every thumbnail in the panel and let it scroll. Larger
             // books turn scrolling off because hScrollBarInitImage swaps in five boxes at a time.
-            if (mPageList.Count < 100)
+            if (mPageList.Count < M_MPAGE_BASE_LEN)
             {
                 palSmallPanel.AutoScroll = true;
             }
@@ -778,7 +774,6 @@ namespace ElroTo
         /// </summary>
         private void setBackImage(byte[] sContent, byte[] sImageBuffer, string sTextBuffer, string title, long date)
         {
-            obnovikCreatImageT4 obnovikCreatImageT4 = new obnovikCreatImageT4();
             if (mBook.BookModel == "T3V1")
             {
                 BackgroundImage = Books.getT3ThumidImage(mBook.BookTempLate_Title_Id);
@@ -788,8 +783,7 @@ namespace ElroTo
                 BackgroundImage = Books.getT4ThumidImage(mBook.BookTempLate_Title_Id);
             }
 
-            Bitmap bitmap = null;
-            bitmap = new Bitmap(Width, Height);
+            Bitmap bitmap = new Bitmap(Width, Height);
             Graphics graphics = Graphics.FromImage(bitmap);
 
             // T3 pages reserve a 54-pixel band at the top, so their strokes are drawn into Height
@@ -821,8 +815,7 @@ namespace ElroTo
             // The counter text; for example, page index 0 of 12 gives "1/12", which has length 4.
             string count = (mPageNumber + 1) + "/" + mBook.BookPageNumberCount;
             float add = 0;
-            string dateStr;
-            dateStr = obnovikAppDef.getLinuxTime(date);
+            string dateStr = obnovikAppDef.getLinuxTime(date);
 
             switch (mBook.BookModel)
             {
