@@ -634,14 +634,13 @@ namespace ElroTo
             // drawing size.
             initDataStyle(ref sModel, mSrcDataPath);
             SQLiteLinks clsSQL = new SQLiteLinks();
-            string[] aa = null;
             // Query errors are swallowed, so mBookList keeps its last value. Before any successful
             // load that value is null, which returns below; after one it is the list emptied by
             // the previous build, which gives zero rows.
             try
             {
                 // Books titled 原笔迹网摘 are left out of the list.
-                mBookList = (clsSQL.selectBooks(mSrcDataPath, aa, "where title<>\'原笔迹网摘\'"));
+                mBookList = (clsSQL.selectBooks(mSrcDataPath, null, "where title<>\'原笔迹网摘\'"));
             }
             catch
             {
@@ -683,7 +682,7 @@ namespace ElroTo
                         break;
                     case "T4V1":
                         clsTmpbook.BookModel = "T4V1";
-                        clsTmpbook.BookDrawWidth = (float)767.6;
+                        clsTmpbook.BookDrawWidth = 767.6f;
                         clsTmpbook.BookDrawHeight = 941;
                         break;
                 }
@@ -1064,7 +1063,7 @@ namespace ElroTo
 
             for (int i = 0; i < obnovikListItem.Length; i++)
             {
-                if ((bool)obnovikListItem[i].getBookSelected())
+                if (obnovikListItem[i].getBookSelected())
                 {
                     isSelected = true;
                     break;
@@ -1083,7 +1082,7 @@ namespace ElroTo
                 // is reset before returning.
                 for (int i = 0; i < obnovikListItem.Length; i++)
                 {
-                    if ((bool)obnovikListItem[i].getBookSelected())
+                    if (obnovikListItem[i].getBookSelected())
                     {
                         obnovikListItem[i].setBookCheck(true);
                     }
@@ -1096,7 +1095,7 @@ namespace ElroTo
             // running is cancelled by this path rather than queued again.
             for (int i = 0; i < obnovikListItem.Length; i++)
             {
-                if ((bool)obnovikListItem[i].getBookSelected())
+                if (obnovikListItem[i].getBookSelected())
                 {
                     ListItemClick(i.ToString());
                 }
@@ -1114,7 +1113,7 @@ namespace ElroTo
             // Writes the Browse caption straight onto the bitmap currently assigned to btnBrows,
             // so the state image must be assigned first, as the mouse handlers do. Calling it
             // twice on the same bitmap draws the text twice.
-            Image bmpImage = (Bitmap)btnBrows.BackgroundImage;
+            Image bmpImage = btnBrows.BackgroundImage;
             // Cleared here and reassigned after drawing, so the control sees a changed value and
             // repaints.
             btnBrows.BackgroundImage = null;
@@ -1410,11 +1409,10 @@ namespace ElroTo
             int i;
             if (mStrOption == "还原")
             {
-                Books clsTmpBook = obnovikListBook;
                 for (i = 0; i < mHYBookList.Count; i++)
                 {
                     Books clsTmpBook2 = (Books)mHYBookList[i];
-                    if (clsTmpBook.BookId == clsTmpBook2.BookId && clsTmpBook.BookTitle == clsTmpBook2.BookTitle)
+                    if (obnovikListBook.BookId == clsTmpBook2.BookId && obnovikListBook.BookTitle == clsTmpBook2.BookTitle)
                     {
                         isAdd = true;
                         break;
@@ -1434,11 +1432,10 @@ namespace ElroTo
             }
             else
             {
-                Books clsTmpBook = obnovikListBook;
                 for (i = 0; i < mBFBookList.Count; i++)
                 {
                     Books clsTmpBook2 = (Books)mBFBookList[i];
-                    if (clsTmpBook.BookId == clsTmpBook2.BookId && clsTmpBook.BookTitle == clsTmpBook2.BookTitle)
+                    if (obnovikListBook.BookId == clsTmpBook2.BookId && obnovikListBook.BookTitle == clsTmpBook2.BookTitle)
                     {
                         isAdd = true;
                         break;
@@ -1624,7 +1621,7 @@ namespace ElroTo
             bool isSelected = false;
             for (int i = 0; i < obnovikListItem.Length; i++)
             {
-                if ((bool)obnovikListItem[i].getBookSelected())
+                if (obnovikListItem[i].getBookSelected())
                 {
                     isSelected = true;
                     break;
@@ -1645,7 +1642,7 @@ namespace ElroTo
             if (dr != DialogResult.OK) { return; }
             for (int i = 0; i < obnovikListItem.Length; i++)
             {
-                if ((bool)obnovikListItem[i].getBookSelected())
+                if (obnovikListItem[i].getBookSelected())
                 {
                     bool isPassed = true;
                     // Only T4V1 books with BookLock set ask for a password. Each attempt opens a
