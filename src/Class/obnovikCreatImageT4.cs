@@ -122,7 +122,7 @@ namespace ElroTo.Class
         //for cross-plateform ------------START
         private static float mMx=0;
         private static float mMy=0;
-        private static ArrayList mPointAndPress=new ArrayList();
+        private static ArrayList mPointsAndVerbs=new ArrayList();
         private static bool mModeT3 = true;
         private static bool mT4Text = false;
 
@@ -181,14 +181,14 @@ namespace ElroTo.Class
 
                 if (sConten != null)
                 {
-                    inputBuff = Marshal.AllocHGlobal(Convert.ToInt32(sConten.Length));
-                    Marshal.Copy(sConten, 0, inputBuff, Convert.ToInt32(sConten.Length));
+                    inputBuff = Marshal.AllocHGlobal(sConten.Length);
+                    Marshal.Copy(sConten, 0, inputBuff, sConten.Length);
                 }
 
                 if (sImage_buffer != null)
                 {
-                    imageBuff = Marshal.AllocHGlobal(Convert.ToInt32(sImage_buffer.Length));
-                    Marshal.Copy(sImage_buffer, 0, imageBuff, Convert.ToInt32(sImage_buffer.Length));
+                    imageBuff = Marshal.AllocHGlobal(sImage_buffer.Length);
+                    Marshal.Copy(sImage_buffer, 0, imageBuff, sImage_buffer.Length);
                 }
 
 
@@ -198,8 +198,8 @@ namespace ElroTo.Class
                     stext = System.Text.Encoding.Default.GetBytes(sText_buffer);
                     // Padded with a zero byte to the even length that setText is given below.
                     Array.Resize(ref stext, (stext.Length + 1) & (~1));
-                    textBuff = Marshal.AllocHGlobal(Convert.ToInt32(stext.Length));
-                    Marshal.Copy(stext, 0, textBuff, Convert.ToInt32(stext.Length));
+                    textBuff = Marshal.AllocHGlobal(stext.Length);
+                    Marshal.Copy(stext, 0, textBuff, stext.Length);
 
                 }
 
@@ -247,8 +247,6 @@ namespace ElroTo.Class
                                         {
                                             if (mMx != 0)
                                             {
-                                                mMatriced[0] = mMatriced[0];
-                                                mMatriced[3] = mMatriced[3];
                                                 mMatriced[2] = mMatriced[2] * mMx;
                                                 mMatriced[5] = mMatriced[5] * mMy;
                                             }
@@ -264,7 +262,7 @@ namespace ElroTo.Class
                                     break;
                                 case ELEMENT_IMAGE:
                                     {
-                                        Graphics gra = Graphics.FromImage((Image)image);
+                                        Graphics gra = Graphics.FromImage(image);
 
                                         float[] mMatriced = creatOBJ.fanhui_pic_max();
                                         if (mMatriced.Length > 0)
@@ -456,8 +454,8 @@ namespace ElroTo.Class
                                     break;
                                 case ATTRIBUTE_STROKE_WIDTH:
                                     {
-                                        float shuiyin = getFloatValue(pParser);
-                                        creatOBJ.jz_xiankuan(shuiyin);
+                                        float strokeWidth = getFloatValue(pParser);
+                                        creatOBJ.jz_xiankuan(strokeWidth);
                                     }
                                     break;
                                 case ATTRIBUTE_STROKE_COLOR:
@@ -470,12 +468,12 @@ namespace ElroTo.Class
                                         int pointsT3 = getIntegerValue(pParser);
 
                                         IntPtr temptr = new System.IntPtr(pointsT3);
-                                        PointPre point111 = (PointPre)Marshal.PtrToStructure(temptr, typeof(PointPre));
-                                        float[] pointsFT3 = new float[(point111.m_nPtDataCount)];
-                                        Marshal.Copy(point111.m_pPointsStart, pointsFT3, 0, point111.m_nPtDataCount);
+                                        PointPre pointPre = (PointPre)Marshal.PtrToStructure(temptr, typeof(PointPre));
+                                        float[] pointsFT3 = new float[(pointPre.m_nPtDataCount)];
+                                        Marshal.Copy(pointPre.m_pPointsStart, pointsFT3, 0, pointPre.m_nPtDataCount);
 
-                                        byte[] pressT3 = new byte[(point111.m_nVerbCount)];
-                                        Marshal.Copy(point111.m_pVerbsStart, pressT3, 0, point111.m_nVerbCount);
+                                        byte[] verbsT3 = new byte[(pointPre.m_nVerbCount)];
+                                        Marshal.Copy(pointPre.m_pVerbsStart, verbsT3, 0, pointPre.m_nVerbCount);
                                         if (mMx != 0)
                                         {
                                             for (int i = 0; i < pointsFT3.Length / 2; i++)
@@ -490,12 +488,12 @@ namespace ElroTo.Class
 
                                         if (mT4Text)
                                         {
-                                            mPointAndPress.Add(pointsFT3);
-                                            mPointAndPress.Add(pressT3);
+                                            mPointsAndVerbs.Add(pointsFT3);
+                                            mPointsAndVerbs.Add(verbsT3);
                                         }
                                         else
                                         {
-                                            creatOBJ.jz_pathdata(pointsFT3, pressT3);
+                                            creatOBJ.jz_pathdata(pointsFT3, verbsT3);
                                         }
                                         sColor = Color.Black.ToArgb();
 
@@ -517,12 +515,12 @@ namespace ElroTo.Class
 
                 if (!mModeT3)
                 {
-                    for (int i = 0; i < mPointAndPress.Count / 2; i++)
+                    for (int i = 0; i < mPointsAndVerbs.Count / 2; i++)
                     {
-                        image = creatOBJ.drawT4Text(image, (float[])mPointAndPress[2 * i], (byte[])mPointAndPress[2 * i + 1]);
+                        image = creatOBJ.drawT4Text(image, (float[])mPointsAndVerbs[2 * i], (byte[])mPointsAndVerbs[2 * i + 1]);
                     }
                 }
-                mPointAndPress.Clear();
+                mPointsAndVerbs.Clear();
                 mMx = 0;
                 mMy = 0;
                 mMWidth = 0;
