@@ -83,7 +83,6 @@ namespace ElroTo.Class
         //设置文本开始位置offset数组
         public void setTextOffset(int[] value)
         {
-            textLinesOffset = new int[value.Length];
             textLinesOffset = value;
         }
         //获取文本内容
@@ -94,7 +93,6 @@ namespace ElroTo.Class
         //设置text文本底边坐标值
         public void setTextBottom(float[] value)
         {
-            textLinesBottom = new float[value.Length];
             textLinesBottom = value;
         }
         //获取文本底边坐标值
@@ -155,8 +153,7 @@ namespace ElroTo.Class
                 // font size; a bottom of 100 with size 12 gives origin y 88.
                 PointF PString_SPoint = new PointF(textLinesBottom[2 * i], textLinesBottom[2 * i + 1] - textFontSize);
                 FontFamily PString_Family = new FontFamily("微软雅黑");
-                // Zero is FontStyle.Regular.
-                int PString_Style = 0;
+                int PString_Style = (int)FontStyle.Regular;
                 // GenericTypographic leaves out the padding the default format adds around glyphs,
                 // so text starts at the given x.
                 System.Drawing.StringFormat PString_Stringformat = StringFormat.GenericTypographic;
@@ -233,18 +230,18 @@ namespace ElroTo.Class
                             // The quadratic is sampled at t = 0, 0.2, …, 1.0, and AddCurve draws a
                             // cardinal spline through the six samples to approximate the Bézier
                             // arc; t is summed in float, so its last value may be slightly off 1.
-                            var SPSum = 5;
-                            System.Drawing.PointF[] TSpoint = new System.Drawing.PointF[SPSum + 1];
-                            float TSPz = 1 / (float)SPSum;
-                            float STZ = 0;
-                            for (int TSP = 0; TSP <= SPSum; TSP++)
+                            var steps = 5;
+                            System.Drawing.PointF[] samples = new System.Drawing.PointF[steps + 1];
+                            float dt = 1 / (float)steps;
+                            float t = 0;
+                            for (int k = 0; k <= steps; k++)
                             {
-                                float x = CalculateQuadSpline(point[0].X, point[1].X, point[2].X, STZ);
-                                float y = CalculateQuadSpline(point[0].Y, point[1].Y, point[2].Y, STZ);
-                                TSpoint[TSP] = new PointF(x, y);
-                                STZ += TSPz;
+                                float x = CalculateQuadSpline(point[0].X, point[1].X, point[2].X, t);
+                                float y = CalculateQuadSpline(point[0].Y, point[1].Y, point[2].Y, t);
+                                samples[k] = new PointF(x, y);
+                                t += dt;
                             }
-                            graphicsPath.AddCurve(TSpoint);
+                            graphicsPath.AddCurve(samples);
                             sum += 2;
                             break;
 
@@ -350,18 +347,18 @@ namespace ElroTo.Class
                             point[0] = array[sum];
                             point[1] = array[sum + 1];
                             point[2] = array[sum + 2];
-                            var SPSum = 5;
-                            System.Drawing.PointF[] TSpoint = new System.Drawing.PointF[SPSum + 1];
-                            float TSPz = 1 / (float)SPSum;
-                            float STZ = 0;
-                            for (int TSP = 0; TSP <= SPSum; TSP++)
+                            var steps = 5;
+                            System.Drawing.PointF[] samples = new System.Drawing.PointF[steps + 1];
+                            float dt = 1 / (float)steps;
+                            float t = 0;
+                            for (int k = 0; k <= steps; k++)
                             {
-                                float x = CalculateQuadSpline(point[0].X, point[1].X, point[2].X, STZ);
-                                float y = CalculateQuadSpline(point[0].Y, point[1].Y, point[2].Y, STZ);
-                                TSpoint[TSP] = new PointF(x, y);
-                                STZ += TSPz;
+                                float x = CalculateQuadSpline(point[0].X, point[1].X, point[2].X, t);
+                                float y = CalculateQuadSpline(point[0].Y, point[1].Y, point[2].Y, t);
+                                samples[k] = new PointF(x, y);
+                                t += dt;
                             }
-                            graphicsPath.AddCurve(TSpoint);
+                            graphicsPath.AddCurve(samples);
                             sum += 2;
                             break;
 
@@ -439,11 +436,10 @@ namespace ElroTo.Class
         }
         public void jcys(long x)
         {
-            long Byterys = x;
-            Convert.ToByte(Byterys >> 24 & 0xFF);
-            Convert.ToByte(Byterys >> 16 & 0xFF);
-            Convert.ToByte(Byterys >> 8 & 0xFF);
-            Convert.ToByte(Byterys & 0xFF);
+            Convert.ToByte(x >> 24 & 0xFF);
+            Convert.ToByte(x >> 16 & 0xFF);
+            Convert.ToByte(x >> 8 & 0xFF);
+            Convert.ToByte(x & 0xFF);
         }
         //读取页长和页码
         public void getpage_len(string x)
@@ -519,7 +515,6 @@ namespace ElroTo.Class
         public void chu_pic(byte[] x)
         {
             // Keeps the caller's array itself, and fanhui_pic returns that same reference.
-            xianshiliu = new byte[x.Length];
             xianshiliu = x;
             
 
@@ -529,7 +524,6 @@ namespace ElroTo.Class
         {
             // getTextGraphic and the sMx/sMy overload of getTextPathGraphic apply it only when it
             // has exactly nine values; any other length is kept but ignored.
-            xianshiliu_maxse = new float[x.Length];
             xianshiliu_maxse = x;
 
         }
@@ -559,8 +553,6 @@ namespace ElroTo.Class
             // Both arrays are kept by reference, so edits the caller makes before rendering are
             // what gets drawn. The render methods later swap in new empty arrays and leave the
             // caller's arrays as they are.
-            pot = new float[pathdata.Length];
-            this.ver = new byte[ver.Length];
             pot = pathdata;
             this.ver = ver;
            
