@@ -112,9 +112,7 @@ namespace ElroTo
                     if (bitmap.GetPixel(xo, y) != oColor)
                     {
                         x = xo;
-                        int z = xo;
-
-                        z = x;
+                        int z = x;
                         for (; z < bitmap.Width; z++)
                         {
                             if (bitmap.GetPixel(z, y) == oColor)
@@ -136,9 +134,7 @@ namespace ElroTo
         //获取屏幕分辨率
         public static Size getDis()
         {
-            Size dis = new Size();
-            dis = SystemInformation.PrimaryMonitorSize;
-            return dis;
+            return SystemInformation.PrimaryMonitorSize;
         }
         /// <summary>
         /// Stores the value under section LP, key P of unte.ini in the startup directory, the same

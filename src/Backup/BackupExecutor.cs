@@ -95,8 +95,7 @@ namespace ElroTo.Backup
                     {
                         // Index 1 keeps the existing copy and 2 replaces it. Any other value goes
                         // straight to the copy without touching the target's existing book.
-                        int i = index;
-                        switch (i)
+                        switch (index)
                         {
                             case 1:
                                 this.Preprocessing(src, tar, bookId, true);
@@ -153,12 +152,10 @@ namespace ElroTo.Backup
                 bookHt["lock"] = "0";
                 bookHt["thumbnail_id"] = "1";
                 bookHt["template_title_id"] = "0";
-                byte[] b = null;
                 // The input is the book_date text, a comma, then a fixed suffix. The bytes
                 // obnovikMD5.md5rawUTF8 returns for it become the new lock_key.
-                string strPlain = date.ToString() + ",LOCK_KEY_SALT_PLACEHOLDER";
-                b = obnovikMD5.md5rawUTF8(strPlain);
-                bookHt["lock_key"] = b;
+                string strPlain = date + ",LOCK_KEY_SALT_PLACEHOLDER";
+                bookHt["lock_key"] = obnovikMD5.md5rawUTF8(strPlain);
                 DbTransaction myTransaction = tar.BeginTransaction();
                 tar.Update("books", bookHt, where);
                 myTransaction.Commit();
@@ -265,26 +262,26 @@ namespace ElroTo.Backup
         private static void CopyPageNumber(IDBWrapper src, IDBWrapper tar, int oldPageID, int newPageID)
         {
             Hashtable ht = src.Select("select * from page_number where _id = " + oldPageID);
-            int local = 0;
+            int linkPageId = 0;
             try
             {
                 // A missing, null or non-numeric link throws here and is treated as 0, meaning no
                 // link.
-                local = int.Parse(ht["link_page_number"].ToString());
+                linkPageId = int.Parse(ht["link_page_number"].ToString());
             }
             catch
             {
-                local = 0;
+                linkPageId = 0;
             }
             string strTitle = "";
             // When a link exists, the current page's copy gets the linked page's title. If the
             // link was not found, strTitle stays empty and the title is cleared. The current page
             // is always in the lists, because CopyPages adds it just before this call.
-            if (local > 0)
+            if (linkPageId > 0)
             {
                 for (int i = 0; i < mOldIdList.Count; i++)
                 {
-                    if (local == int.Parse(mOldIdList[i].ToString()))
+                    if (linkPageId == int.Parse(mOldIdList[i].ToString()))
                     {
                         ht.Remove("link_page_number");
                         ht.Add("link_page_number", mNewIdList[i]);
