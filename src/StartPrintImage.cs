@@ -118,13 +118,13 @@ namespace ElroTo
         private void opationData()
         {
             // Counts finished sheets; argChange reports this count, not i.
-            int I = 0;
+            int sheetCount = 0;
             for (int i = 0; i < mPageNumber.Length; i++)
             {
                 int mWidth = 0; int mHeight = 0;
                 Bitmap bitmap = initBitmap();
                 Graphics graphics = Graphics.FromImage(bitmap);
-                int K = 0;
+                int titleHeight = 0;
                 switch (mSytle)
                 {
                     case 1:
@@ -133,21 +133,21 @@ namespace ElroTo
                             // T3V1 pages reserve a 54 pixel strip at the top for title and date,
                             // and the page image is rendered into the remaining height; T4 pages
                             // reserve none.
-                            K = 54;
+                            titleHeight = 54;
                             mWidth = mT3_1_PageWidth;
                             mHeight = mT3_1_PageHeight;
                         }
                         else
                         {
-                            K = 0;
+                            titleHeight = 0;
                             mWidth = mT4_1_PageWidth;
                             mHeight = mT4_1_PageHeight;
                         }
                         // The renderer is used through static calls, so its target size and scale
                         // are set right before each getBitmapByPageNumber call; on each axis the
                         // scale is the target size divided by the book's draw size.
-                        obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                        obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                        obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                        obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                         if (mBackground)
                         {
                             Bitmap mBitmap;
@@ -167,7 +167,7 @@ namespace ElroTo
                         Class.Pages dtPage = null;
                         Bitmap Thumid = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage);
                         if (Thumid != null)
-                            graphics.DrawImage(Thumid, new Rectangle(0, K, mWidth, mHeight - K));
+                            graphics.DrawImage(Thumid, new Rectangle(0, titleHeight, mWidth, mHeight - titleHeight));
                         // In this style the title and date go straight onto the whole sheet.
                         bitmap = addTitleTime(bitmap, dtPage, mSytle, mPageNumber[i], mBook.BookModel);
                         break;
@@ -176,21 +176,21 @@ namespace ElroTo
                         {
                             // The 54 pixel strip scales with the page height: 54 × 612 / 700 = 47
                             // after integer division.
-                            K = 54 * mT3_2_PageHeight / mT3_1_PageHeight;
+                            titleHeight = 54 * mT3_2_PageHeight / mT3_1_PageHeight;
                             mWidth = mT3_2_PageWidth;
                             mHeight = mT3_2_PageHeight;
                         }
                         else
                         {
-                            K = 0;
+                            titleHeight = 0;
                             mWidth = mT4_2_PageWidth;
                             mHeight = mT4_2_PageHeight;
                         }
                         bitmap = initBitmap();
                         graphics = Graphics.FromImage(bitmap);
-                        Bitmap mThumidImage = new Bitmap(mWidth, mWidth);
-                        obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                        obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                        Bitmap mThumidImage;
+                        obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                        obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                         graphics.RotateTransform(90);//旋转90度 
                         // With the 90 degree rotation, a page point (x, y) lands at sheet point
                         // (mHeight − y, x), so the page fills the top part of the sheet turned on
@@ -214,18 +214,18 @@ namespace ElroTo
                         mThumidImage = obnovikCreatImageT4.getBitmapByPageNumber(mBook, mPageNumber[i], ref dtPage1);
 
 
-                        // The rendered page is copied onto a bitmap K pixels taller, at offset K,
-                        // so the title strip sits above the strokes; this composite is then scaled
-                        // into the mWidth by mHeight slot. A page that renders to null leaves its
-                        // slot empty.
+                        // The rendered page is copied onto a bitmap titleHeight pixels taller, at
+                        // offset titleHeight, so the title strip sits above the strokes; this
+                        // composite is then scaled into the mWidth by mHeight slot. A page that
+                        // renders to null leaves its slot empty.
                         Bitmap mThumid;
                         Graphics mGph;
                         if (mThumidImage != null)
                         {
-                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + titleHeight);
 
                             mGph = Graphics.FromImage(mThumid);
-                            mGph.DrawImage(mThumidImage, 0, K);
+                            mGph.DrawImage(mThumidImage, 0, titleHeight);
                             mGph.Dispose();
 
                             // Title and date go on the single-page composite before it is scaled,
@@ -239,8 +239,8 @@ namespace ElroTo
                         i++;
                         if (i < mPageNumber.Length)
                         {
-                            obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                            obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                             graphics.RotateTransform(90);//旋转90度 
                             // Translating by mWidth and drawing at x = 20 maps the second page to
                             // sheet y from mWidth + 20 to 2 × mWidth + 20, below a 20 pixel gap;
@@ -266,10 +266,10 @@ namespace ElroTo
 
                             if (mThumidImage != null)
                             {
-                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + titleHeight);
 
                                 mGph = Graphics.FromImage(mThumid);
-                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.DrawImage(mThumidImage, 0, titleHeight);
                                 mGph.Dispose();
 
                                 mThumid = addTitleTime(mThumid, dtPage2, mSytle, mPageNumber[i], mBook.BookModel);
@@ -286,20 +286,19 @@ namespace ElroTo
                         {
                             // The strip is scaled the same way: 54 × 367 / 700 = 28 after integer
                             // division.
-                            K = 54 * mT3_3_PageHeight / mT3_1_PageHeight;
+                            titleHeight = 54 * mT3_3_PageHeight / mT3_1_PageHeight;
                             mWidth = mT3_3_PageWidth;
                             mHeight = mT3_3_PageHeight;
                         }
                         else
                         {
 
-                            K = 0;
+                            titleHeight = 0;
                             mWidth = mT4_3_PageWidth;
                             mHeight = mT4_3_PageHeight;
                         }
-                        mThumidImage = new Bitmap(mWidth, mHeight);
-                        obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                        obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                        obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                        obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                         if (mBackground)
                         {
                             Bitmap mBitmap;
@@ -320,10 +319,10 @@ namespace ElroTo
 
                         if (mThumidImage != null)
                         {
-                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+                            mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + titleHeight);
 
                             mGph = Graphics.FromImage(mThumid);
-                            mGph.DrawImage(mThumidImage, 0, K);
+                            mGph.DrawImage(mThumidImage, 0, titleHeight);
                             mGph.Dispose();
 
                             mThumid = addTitleTime(mThumid, dtPage3, mSytle, mPageNumber[i], mBook.BookModel);
@@ -339,8 +338,8 @@ namespace ElroTo
                         i++;
                         if (i < mPageNumber.Length)
                         {
-                            obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                            obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                             if (mBackground)
                             {
                                 Bitmap mBitmap;
@@ -361,10 +360,10 @@ namespace ElroTo
 
                             if (mThumidImage != null)
                             {
-                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + titleHeight);
 
                                 mGph = Graphics.FromImage(mThumid);
-                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.DrawImage(mThumidImage, 0, titleHeight);
                                 mGph.Dispose();
 
                                 mThumid = addTitleTime(mThumid, dtPage4, mSytle, mPageNumber[i], mBook.BookModel);
@@ -377,8 +376,8 @@ namespace ElroTo
                         // third quadrants, and the fourth leaves the increment to the for loop.
                         if (i < mPageNumber.Length)
                         {
-                            obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                            obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                             if (mBackground)
                             {
                                 Bitmap mBitmap;
@@ -399,10 +398,10 @@ namespace ElroTo
 
                             if (mThumidImage != null)
                             {
-                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + titleHeight);
 
                                 mGph = Graphics.FromImage(mThumid);
-                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.DrawImage(mThumidImage, 0, titleHeight);
                                 mGph.Dispose();
 
                                 mThumid = addTitleTime(mThumid, dtPage5, mSytle, mPageNumber[i], mBook.BookModel);
@@ -412,8 +411,8 @@ namespace ElroTo
                         }
                         if (i < mPageNumber.Length)
                         {
-                            obnovikCreatImageT4.setSize(mWidth, mHeight - K);
-                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - K) / mBook.BookDrawHeight);
+                            obnovikCreatImageT4.setSize(mWidth, mHeight - titleHeight);
+                            obnovikCreatImageT4.setMaxtri(mWidth / mBook.BookDrawWidth, (mHeight - titleHeight) / mBook.BookDrawHeight);
                             if (mBackground)
                             {
                                 Bitmap mBitmap;
@@ -434,10 +433,10 @@ namespace ElroTo
 
                             if (mThumidImage != null)
                             {
-                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + K);
+                                mThumid = new Bitmap(mThumidImage.Width, mThumidImage.Height + titleHeight);
 
                                 mGph = Graphics.FromImage(mThumid);
-                                mGph.DrawImage(mThumidImage, 0, K);
+                                mGph.DrawImage(mThumidImage, 0, titleHeight);
                                 mGph.Dispose();
 
                                 mThumid = addTitleTime(mThumid, dtPage6, mSytle, mPageNumber[i], mBook.BookModel);
@@ -450,13 +449,13 @@ namespace ElroTo
                 // bitmap to handlers and keeps no reference to it after the next sheet starts.
                 graphics.Dispose();
 
-                I = I + 1;
+                sheetCount = sheetCount + 1;
 
                 // Pauses 100 ms between sheets before raising the event.
                 Thread.Sleep(100);
                 if (null != argChange)
                 {
-                    argChange(I, bitmap);
+                    argChange(sheetCount, bitmap);
                 }
             }
         }
@@ -481,7 +480,7 @@ namespace ElroTo
             mGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;//抗锯齿
             // The date text comes from obnovikAppDef.getLinuxTime applied to the page's
             // modification value.
-            string str2 = obnovikAppDef.getLinuxTime(page.PageModefiDate);
+            string date = obnovikAppDef.getLinuxTime(page.PageModefiDate);
 
             // A page without a title gets one from SQLiteLinks.getLink for this book and page
             // number, and it is written back onto the page object, so later uses of the same
@@ -496,18 +495,18 @@ namespace ElroTo
             // both move closer to the corner to match the smaller composite.
             if (style == 1)
             {
-                mGraphics.DrawString(str2, new Font("微软雅黑", 8, FontStyle.Regular), brush, new PointF(430, 25));
+                mGraphics.DrawString(date, new Font("微软雅黑", 8, FontStyle.Regular), brush, new PointF(430, 25));
                 mGraphics.DrawString(page.PageTitle, new Font("微软雅黑", 12, FontStyle.Regular), brush, new PointF(20, 15));
 
             }
             else if (style == 2)
             {
-                mGraphics.DrawString(str2, new Font("微软雅黑", 7, FontStyle.Regular), brush, new PointF(380, 25));
+                mGraphics.DrawString(date, new Font("微软雅黑", 7, FontStyle.Regular), brush, new PointF(380, 25));
                 mGraphics.DrawString(page.PageTitle, new Font("微软雅黑", 10, FontStyle.Regular), brush, new PointF(20, 15));
             }
             else if (style == 4)
             {
-                mGraphics.DrawString(str2, new Font("微软雅黑", 6, FontStyle.Regular), brush, new PointF(220, 12));
+                mGraphics.DrawString(date, new Font("微软雅黑", 6, FontStyle.Regular), brush, new PointF(220, 12));
                 mGraphics.DrawString(page.PageTitle, new Font("微软雅黑", 7, FontStyle.Regular), brush, new PointF(8, 10));
             }
             mGraphics.Dispose();
