@@ -109,8 +109,7 @@ namespace ElroTo
             // The argument only travels through the re-invoke; both calls just refresh the main
             // form's USB state.
             this.setHelpForm(false);
-            string mUSBMode = t.mUSBMode;
-            switch (mUSBMode)
+            switch (t.mUSBMode)
             {
                 case "T4V1":
                     t.mUSBPath = args.LogicalDisk.ToString() + @"\AppFiles\com.melbevan.notepad\notepad.db";
@@ -127,8 +126,7 @@ namespace ElroTo
 
         private void onPullDriver(object sender, DaemonEventArgs args)
         {
-            ArrayList mUSBList = new ArrayList();
-            mUSBList = obnovikAppDef.mUSBList;
+            ArrayList mUSBList = obnovikAppDef.mUSBList;
             for (int i = 0; i < mUSBList.Count; i++)
             {
                 obnovikUSB usb = (obnovikUSB) mUSBList[i];
@@ -168,8 +166,7 @@ namespace ElroTo
                 obnovikUSB usb = new obnovikUSB();
                 usb.mUSBCon = true;
                 usb.mUSBMode = entry.Key.ToString().Substring(0, 4);
-                string mUSBMode = usb.mUSBMode;
-                switch (mUSBMode)
+                switch (usb.mUSBMode)
                 {
                     case "T4V1":
                         usb.mUSBPath = entry.Value.ToString() + @"\AppFiles\com.melbevan.notepad\notepad.db";

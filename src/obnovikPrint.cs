@@ -239,10 +239,9 @@ namespace ElroTo
         /// </summary>
         private void initPicImage()
         {
-            Bitmap image = null; ;
             // The preview is composed on a fresh bitmap the size of the picture box; only this
             // composed bitmap outlives the method.
-            image = new Bitmap(picImage.Width, picImage.Height);
+            Bitmap image = new Bitmap(picImage.Width, picImage.Height);
             Graphics graph = Graphics.FromImage(image);
 
             int T3Title = 0;
@@ -285,8 +284,7 @@ namespace ElroTo
         {
             // Works like the parameterless version but renders the entry at the given zero-based
             // index into mPrintPageNumber; callers keep that index between 0 and Length - 1.
-            Bitmap image = null; ;
-            image = new Bitmap(picImage.Width, picImage.Height);
+            Bitmap image = new Bitmap(picImage.Width, picImage.Height);
             Graphics graph = Graphics.FromImage(image);
 
             // Held as a float, but the right-hand side is computed in integers, so the T3V1 band
@@ -405,7 +403,7 @@ namespace ElroTo
             }
 
             // Only text that passed every check becomes the fallback for later invalid input.
-            mText = textInput.Text.ToString();
+            mText = textInput.Text;
 
             // For a parsed list {2, 3, 4} the counter shows "/3", the page box shows 1 and the
             // preview shows page 2.

@@ -72,8 +72,7 @@ namespace ElroTo.USB {
 				foreach (string prefix in PREFIX_SERIAL) {
 					for (int i = 0; i < devs.Length; i++) {
 						if (devs[i].Contains(prefix)){
-							string mStr = prefix;
-							return mStr;
+							return prefix;
 						}
 					}
 				}
