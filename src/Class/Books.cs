@@ -15,11 +15,7 @@ namespace ElroTo.Class
     public class Books
     {
         private String mStrTitle;  //书名
-        /// <summary>
-        /// Holds a long despite its Str prefix, and it is exposed as BookData rather than under a
-        /// name matching the field.
-        /// </summary>
-        private long mStrData;//日期
+        private long mBookData;//日期
         private long mId; //id
         private String mLabel; //标签
         private int mThumbnail_id; //缩略图ID
@@ -106,8 +102,8 @@ namespace ElroTo.Class
         }
         public long BookData
         {
-            get { return mStrData; }
-            set { mStrData = value; }
+            get { return mBookData; }
+            set { mBookData = value; }
         }
         public long BookModifiDate
         {
