@@ -55,7 +55,7 @@ namespace ElroTo.SQLite {
 
 		//得到数据源的格式：1、特词老版（逐个列表规则）；2、特词新版（分组列表规则）
 		public int getDataStyle(string path){
-			int Id = 1;
+			int style = 1;
 			try{
 				IDBWrapper DBHandle = DBFactory.CreateSQLiteWrapper();
 				if (DBHandle.OpenConnection (path)) {
@@ -67,7 +67,7 @@ namespace ElroTo.SQLite {
 							Hashtable result = reader.GetValue();
 							string name = result["name"].ToString ();
 							if (name == "label") {
-								Id = 2;
+								style = 2;
 								break;
 							}
 						}
@@ -75,17 +75,17 @@ namespace ElroTo.SQLite {
 					reader.Close ();
 					DBHandle.CloseConnection ();
 				}else{
-					Id = -1;
+					style = -1;
 				}
 			}catch{
-				Id = -1;
+				style = -1;
 			}
-			return Id;
+			return style;
 		}
 		//获得表中的列名
 		public string[] getTableColumns(string path, string table){
 			try{
-                List<string> Ids = new List<string>();
+                List<string> names = new List<string>();
 				IDBWrapper DBHandle = DBFactory.CreateSQLiteWrapper();
 				if (DBHandle.OpenConnection (path)) {
 					string sql = "";
@@ -98,37 +98,37 @@ namespace ElroTo.SQLite {
 						while (reader.Read()) {					
 							Hashtable result = reader.GetValue();
 							string name = result["name"].ToString ();
-							Ids.Add (name);
+							names.Add (name);
 						}
 					}
 					reader.Close ();
 					DBHandle.CloseConnection ();
 				}
-				string[] mIds = null;
-				if (Ids.Count > 0) {
-					mIds = new string[Ids.Count];
-					for (int i = 0; i < Ids.Count; i++) {
-						mIds [i] = Ids [i].ToString ();
+				string[] mNames = null;
+				if (names.Count > 0) {
+					mNames = new string[names.Count];
+					for (int i = 0; i < names.Count; i++) {
+						mNames [i] = names [i];
 					}
 				}
-				return mIds;
+				return mNames;
 			}catch{
 				return null;
 			}
 		}
 		//数组中是否存在指定值
 		private bool inColumns(string[] array, string str){
-			bool Id = false;
+			bool found = false;
 			try{
 				for(int i = 0;i<array.Length;i++){
 					if(array[i].Equals(str)){
-						Id = true;
+						found = true;
 						break;
 					}
 				}
 			}catch{	
 			}
-			return Id;
+			return found;
 		}
 		//删除笔记
 		public void deleteBook(long bookId, string path){
@@ -152,7 +152,7 @@ namespace ElroTo.SQLite {
 		}
 		//获得条数
 		public int getCount(string sql,string path){
-			int id = 0;
+			int count = 0;
 			try{
 				IDBWrapper DBHandle = DBFactory.CreateSQLiteWrapper();
 				if (DBHandle.OpenConnection (path)) {
@@ -160,7 +160,7 @@ namespace ElroTo.SQLite {
 					if (reader.HasRows()) {
 						while (reader.Read()) {					
 							Hashtable result = reader.GetValue();
-							id = int.Parse(result ["count(_id)"].ToString ());
+							count = int.Parse(result ["count(_id)"].ToString ());
 						}
 					}
 					reader.Close ();
@@ -168,11 +168,11 @@ namespace ElroTo.SQLite {
 				}
 			}catch{
 			}
-			return id;
+			return count;
 		}
 		//取数据库列值
 		public string getColumeValue(string sql,string path,string colume){
-			string id = "";
+			string value = "";
 			try{
 				IDBWrapper DBHandle = DBFactory.CreateSQLiteWrapper();
 				if (DBHandle.OpenConnection (path)) {
@@ -180,7 +180,7 @@ namespace ElroTo.SQLite {
 					if (reader.HasRows()) {
 						while (reader.Read()) {					
 							Hashtable result = reader.GetValue();
-							id = result [colume].ToString ();
+							value = result [colume].ToString ();
 						}
 					}
 					reader.Close ();
@@ -188,19 +188,19 @@ namespace ElroTo.SQLite {
 				}
 			}catch{
 			}
-			return id;
+			return value;
 		}
 		//得到笔记本列表
 		public ArrayList selectBooks(string sPath,string[] sSelection, string sCondition){
 			try{
-                string str = "";
-				int mId = getDataStyle (sPath);
-				switch (mId) {
+                string model = "";
+				int style = getDataStyle (sPath);
+				switch (style) {
 				case 1:
-						str = "T3V1";
+						model = "T3V1";
 					break;
 				case 2:
-						str = "T4V1";
+						model = "T4V1";
 					break;	
 				}
                 ArrayList al = new ArrayList();
@@ -222,7 +222,7 @@ namespace ElroTo.SQLite {
 							mBooks.BookThumbnail_Id = int.Parse(result[obnovikAppBooks.M_BOOK_THUMBNAIL_ID].ToString());
 							// Any non-zero lock value counts as locked.
 							mBooks.BookLock = (int.Parse(result[obnovikAppBooks.M_BOOK_LOCK].ToString()) != 0 ? true : false);
-							if (str == "T4V1") {	
+							if (model == "T4V1") {	
 								mBooks.BookData = (long)result [obnovikAppBooks.M_BOOK_DATA];
 								mBooks.BookLabel = result[obnovikAppBooks.M_BOOK_LABEL].ToString();
 								// A NULL lock key leaves BookLockKey at its default.
