@@ -113,32 +113,32 @@ namespace ElroTo.Class
                 else
                 {
                     // For example, "D:\bak\notepad.db" splits into three parts and the last one
-                    // contains notepad.db, so mis becomes "D:\bak\". A path with no backslash or
-                    // slash leaves mPath empty, and the result then stays not-found.
-                    string[] mIss = tarPath.Split('\\', '/');
-                    if (mIss.Length > 1)
+                    // contains notepad.db, so mFolder becomes "D:\bak\". A path with no backslash
+                    // or slash leaves mPath empty, and the result then stays not-found.
+                    string[] mParts = tarPath.Split('\\', '/');
+                    if (mParts.Length > 1)
                     {
-                        string mis = "";
-                        if (mIss[mIss.Length - 1].Contains("notepad.db"))
+                        string mFolder = "";
+                        if (mParts[mParts.Length - 1].Contains("notepad.db"))
                         {
-                            for (int i = 0; i < mIss.Length - 1; i++)
+                            for (int i = 0; i < mParts.Length - 1; i++)
                             {
-                                mis = mis + mIss[i] + "\\";
+                                mFolder = mFolder + mParts[i] + "\\";
                             }
                         }
                         else
                         {
-                            mis = tarPath;
+                            mFolder = tarPath;
                         }
 
-                        // Makes sure mis ends with a backslash so a file name can be appended
+                        // Makes sure mFolder ends with a backslash so a file name can be appended
                         // directly, and creates the folder if it is absent.
-                        if (mis.Substring(mis.Length - 1, 1) != "\\")
+                        if (mFolder.Substring(mFolder.Length - 1, 1) != "\\")
                         {
-                            mis = mis + "\\";
+                            mFolder = mFolder + "\\";
                         }
-                        if (!Directory.Exists(mis))
-                            Directory.CreateDirectory(mis);
+                        if (!Directory.Exists(mFolder))
+                            Directory.CreateDirectory(mFolder);
 
                         // The backup file name depends on the model: T3notepad.db or T4notepad.db
                         // rather than plain notepad.db. Any other model leaves mPath empty.
@@ -146,7 +146,7 @@ namespace ElroTo.Class
                         {
                             case "T3V1":
                                 {
-                                    mPath = mis + "T3notepad.db";
+                                    mPath = mFolder + "T3notepad.db";
                                     // With bs set, a missing backup file is first seeded from the
                                     // template in the application folder. CopyTo with false never
                                     // overwrites, and the copy only runs when the target is
@@ -157,21 +157,21 @@ namespace ElroTo.Class
                                         if (!fi.Exists)
                                         {
                                             fi = new FileInfo(Application.StartupPath + "\\T3notepad.db");
-                                            fi.CopyTo(mis + "T3notepad.db", false);
+                                            fi.CopyTo(mFolder + "T3notepad.db", false);
                                         }
                                     }
                                 }
                                 break;
                             case "T4V1":
                                 {
-                                    mPath = mis + "T4notepad.db";
+                                    mPath = mFolder + "T4notepad.db";
                                     if (bs)
                                     {
                                         fi = new FileInfo(mPath);
                                         if (!fi.Exists)
                                         {
                                             fi = new FileInfo(Application.StartupPath + "\\T4notepad.db");
-                                            fi.CopyTo(mis + "T4notepad.db", false);
+                                            fi.CopyTo(mFolder + "T4notepad.db", false);
                                         }
                                     }
                                 }
@@ -220,46 +220,46 @@ namespace ElroTo.Class
                 {
                     // Takes the folder the same way back does, with a trailing backslash so that
                     // notepad.db is appended inside it, but creates no folder.
-                    string[] mIss = tarPath.Split('\\');
-                    if (mIss.Length > 1)
+                    string[] mParts = tarPath.Split('\\');
+                    if (mParts.Length > 1)
                     {
-                        string mis = "";
-                        if (mIss[mIss.Length - 1].Contains("notepad.db"))
+                        string mFolder = "";
+                        if (mParts[mParts.Length - 1].Contains("notepad.db"))
                         {
-                            for (int i = 0; i < mIss.Length - 1; i++)
+                            for (int i = 0; i < mParts.Length - 1; i++)
                             {
-                                mis = mis + mIss[i] + "\\";
+                                mFolder = mFolder + mParts[i] + "\\";
                             }
                         }
                         else
                         {
-                            mis = tarPath;
+                            mFolder = tarPath;
                         }
-                        if (mis.Substring(mis.Length - 1, 1) != "\\")
+                        if (mFolder.Substring(mFolder.Length - 1, 1) != "\\")
                         {
-                            mis = mis + "\\";
+                            mFolder = mFolder + "\\";
                         }
                         // With bs set and no notepad.db in the folder yet, the model's template is
                         // copied there under that generic name; an existing one is used as it is.
-                        if (bs && !returnFileOn(mis + "notepad.db"))
+                        if (bs && !returnFileOn(mFolder + "notepad.db"))
                         {
                             switch (obnovikAppDef.getUSBMode())
                             {
                                 case "T3V1":
                                     {
                                         fi = new FileInfo(Application.StartupPath + "\\T3notepad.db");
-                                        fi.CopyTo(mis + "notepad.db", false);
+                                        fi.CopyTo(mFolder + "notepad.db", false);
                                     }
                                     break;
                                 case "T4V1":
                                     {
                                         fi = new FileInfo(Application.StartupPath + "\\T4notepad.db");
-                                        fi.CopyTo(mis + "notepad.db", false);
+                                        fi.CopyTo(mFolder + "notepad.db", false);
                                     }
                                     break;
                             }
                         }
-                        mPath = mis + "notepad.db";
+                        mPath = mFolder + "notepad.db";
                     }
                 }
                 ebFile.mValue = true;
