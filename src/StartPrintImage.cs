@@ -573,9 +573,9 @@ namespace ElroTo
             return bitmap;
 
         }
-        private void grap(Bitmap bitmap, int p_2)
+        private void grap(Bitmap bitmap, int style)
         {
-            switch (p_2)
+            switch (style)
             {
                 case 1:
                     break;

@@ -502,12 +502,12 @@ namespace ElroTo.Controls
             Bitmap imgBtnGraphics = new Bitmap(81, 38);
             Graphics newGraphics = Graphics.FromImage(imgBtnGraphics);
             Color color = Color.FromArgb(255, 255, 255);
-            SolidBrush fridge = new SolidBrush(color);
+            SolidBrush brush = new SolidBrush(color);
             newGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             // The skin goes down first, then the caption in white 13pt at (21,6); the result
             // replaces the button's BackgroundImage.
             newGraphics.DrawImage(backgroundImage, btnExecue.ClientRectangle);
-            newGraphics.DrawString(btnExecueText, new Font ("微软雅黑", 13, FontStyle.Regular), fridge, new Point(21, 6));
+            newGraphics.DrawString(btnExecueText, new Font ("微软雅黑", 13, FontStyle.Regular), brush, new Point(21, 6));
             btnExecue.BackgroundImage  = imgBtnGraphics;
         }
         
@@ -641,16 +641,15 @@ namespace ElroTo.Controls
                 tempGraphics.DrawImage(Properties.Resources.zp_book_lock, rect);
                 g.DrawImage(tempBmp, 87, 35);
             }
-            SolidBrush fridge = new SolidBrush(Color.FromArgb(3,3,3));
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            fridge = new SolidBrush(Color.FromArgb(110, 110, 110));
+            SolidBrush brush = new SolidBrush(Color.FromArgb(110, 110, 110));
             // Grey page count; 120 pages, for example, gives "共120页".
-            g.DrawString("共" + mBook.BookPageNumberCount.ToString() + "页", new Font("微软雅黑", 10, FontStyle.Regular), fridge, new Point(169, 41));
-            fridge = new SolidBrush(Color.FromArgb(3, 3, 3));
+            g.DrawString("共" + mBook.BookPageNumberCount.ToString() + "页", new Font("微软雅黑", 10, FontStyle.Regular), brush, new Point(169, 41));
+            brush = new SolidBrush(Color.FromArgb(3, 3, 3));
             // obnovikAppDef.getLinuxTime turns BookModifiDate into the displayed text.
             String date = obnovikAppDef.getLinuxTime(mBook.BookModifiDate);
-            g.DrawString(date, new Font("微软雅黑", 10.5f, FontStyle.Regular), fridge, new Point(300, 27));
-            g.DrawString(labState, new Font("微软雅黑", 10.5f, FontStyle.Regular), fridge, new Point(443, 27));
+            g.DrawString(date, new Font("微软雅黑", 10.5f, FontStyle.Regular), brush, new Point(300, 27));
+            g.DrawString(labState, new Font("微软雅黑", 10.5f, FontStyle.Regular), brush, new Point(443, 27));
             tempGraphics.Dispose();
             tempBmp.Dispose();
         }
