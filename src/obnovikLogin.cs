@@ -75,7 +75,7 @@ namespace ElroTo
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.BackgroundImage = ElroTo.Properties.Resources.zp_logo;
-            base.ClientSize = new Size(0x263, 0x155);
+            base.ClientSize = new Size(611, 341);
             base.ControlBox = false;
             base.DoubleBuffered = true;
             base.FormBorderStyle = FormBorderStyle.None;
@@ -93,9 +93,8 @@ namespace ElroTo
 
         private void initNewSize()
         {
-            // 0x263 by 0x155 is 611 by 341 pixels, the same size the designer sets; Load later
-            // replaces it with the logo size.
-            base.ClientSize = new Size(0x263, 0x155);
+            // The same size the designer sets; Load later replaces it with the logo size.
+            base.ClientSize = new Size(611, 341);
         }
 
         private void onPlugDriver(object sender, DaemonEventArgs args)

@@ -96,7 +96,7 @@ namespace ElroTo.Controls
             base.AutoScaleMode = AutoScaleMode.Font;
             base.DoubleBuffered = true;
             base.Name = "obnovikWidgetBackupPanel";
-            base.Size = new Size(0x91, 0x30);
+            base.Size = new Size(145, 48);
             base.Load += new EventHandler(this.obnovikWidgetBackupPanel_Load);
             base.MouseDown += new MouseEventHandler(this.obnovikWidgetBackupPanel_MouseDown);
             base.MouseEnter += new EventHandler(this.obnovikWidgetBackupPanel_MouseEnter);
